@@ -1,0 +1,40 @@
+using FireBirdUtil.DataTypes;
+using FireBirdUtil.SqlHelpers;
+
+namespace WeighBusiness.BO.CreateTables
+{
+    /// <summary>
+    /// Links a team to a goods entry through DetailID. All three columns are required.
+    /// </summary>
+    public class CreateProductTeamOutDetail : CreateBaseTable
+    {
+        public CreateProductTeamOutDetail(string tableName)
+            : base(tableName)
+        {
+        }
+
+        public override void AddFields(CreateTableHelper cth)
+        {
+            cth.AddField(new FieldInfo()
+            {
+                FieldName = "ProductTeam_ID",
+                FieldType = FBType.TypeSmallInt,
+                IsNotNull = true
+            });
+            cth.AddField(new FieldInfo()
+            {
+                FieldName = "Goods_ID",
+                FieldType = FBType.TypeSmallInt,
+                IsNotNull = true
+            });
+            cth.AddField(new FieldInfo()
+            {
+                FieldName = "DetailID",
+                FieldType = FBType.TypeSmallInt,
+                IsNotNull = true
+            });
+          // Any fields the base adds follow DetailID.
+          base.AddFields(cth);
+        }
+    }
+}
