@@ -57,7 +57,7 @@ namespace FireBirdUtil.SqlHelpers
             {
                 int genCount = helper.Query<int>(selectGeneratorCountSql, (obj) =>
                 {
-                    return (int)obj;
+                    return Convert.ToInt32(obj);
                 });
                 if (genCount > 0)
                     helper.ExecuteNonQuery(dropGeneratorSql);

@@ -55,7 +55,7 @@ namespace FireBirdUtil.SqlUtils
                 }
                 else
                 {
-                    result = (int)obj;
+                    result = Convert.ToInt32(obj);
                 }
                 return result > 0;
             });
