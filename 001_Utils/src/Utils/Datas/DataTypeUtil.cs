@@ -14,7 +14,7 @@ namespace Utils.Datas
         /// other text goes to Parse with the current culture, so whitespace or non-numeric text
         /// throws FormatException and out-of-range text throws OverflowException.
         /// </summary>
-        public static int GetIntNum(object obj)
+        public static int GetIntNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return 0;
@@ -24,56 +24,56 @@ namespace Utils.Datas
         /// <summary>
         /// Same rules as GetIntNum, but empty input gives null instead of 0.
         /// </summary>
-        public static int? GetIntNullNum(object obj)
+        public static int? GetIntNullNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return int.Parse(obj.ToString());
         }
 
-        public static double GetDoubleNum(object obj)
+        public static double GetDoubleNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return 0;
             return double.Parse(obj.ToString());
         }
 
-        public static double? GetDoubleNullNum(object obj)
+        public static double? GetDoubleNullNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return double.Parse(obj.ToString());
         }
 
-        public static decimal GetDecimalNum(object obj)
+        public static decimal GetDecimalNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return 0;
             return decimal.Parse(obj.ToString());
         }
 
-        public static decimal? GetDecimalNullNum(object obj)
+        public static decimal? GetDecimalNullNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return decimal.Parse(obj.ToString());
         }
 
-        public static long GetLongNum(object obj)
+        public static long GetLongNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return 0;
             return long.Parse(obj.ToString());
         }
 
-        public static long? GetLongNullNum(object obj)
+        public static long? GetLongNullNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return long.Parse(obj.ToString());
         }
 
-        public static DateTime? GetDateTimeNullData(object obj)
+        public static DateTime? GetDateTimeNullData(this object obj)
         {
             if (obj == null || string.IsNullOrEmpty(obj.ToString()))
                 return null;
@@ -84,35 +84,35 @@ namespace Utils.Datas
         /// Only text that bool.Parse accepts, such as "True" or "false", converts; "1" and "0"
         /// throw.
         /// </summary>
-        public static bool GetBoolData(object obj)
+        public static bool GetBoolData(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return false;
             return bool.Parse(obj.ToString());
         }
 
-        public static bool? GetBoolNullData(object obj)
+        public static bool? GetBoolNullData(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return bool.Parse(obj.ToString());
         }
 
-        public static short GetShortNum(object obj)
+        public static short GetShortNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return 0;
             return short.Parse(obj.ToString());
         }
 
-        public static short? GetShortNullNum(object obj)
+        public static short? GetShortNullNum(this object obj)
         {
             if (obj == null || obj.ToString() == string.Empty)
                 return null;
             return short.Parse(obj.ToString());
         }
 
-        public static string ToStringEmptyIfNull(object obj)
+        public static string ToStringEmptyIfNull(this object obj)
         {
             return obj == null ? string.Empty : obj.ToString();
         }
