@@ -1,11 +1,10 @@
+using System;
 using System.Linq;
 using WeighBusiness.BO;
 using WeighBusiness.Utils.SqlUtils;
-using WeighBusiness.DAL;
 using System.Data.SqlClient;
 using System.Data.Common;
 using Utils.Datas;
-using FireBirdUtil.DomainModelMapping;
 
 namespace WeighBusiness.BL
 {

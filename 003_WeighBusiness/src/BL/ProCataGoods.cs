@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Utils.Datas.DB;
 using WeighBusiness.Utils.SqlUtils;
 
 namespace WeighBusiness.BL

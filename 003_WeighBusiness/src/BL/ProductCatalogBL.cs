@@ -5,7 +5,6 @@ using System.Data;
 using WeighBusiness.BO;
 using WeighBusiness.Utils.SqlUtils;
 using FireBirdUtil.SqlUtils;
-using Utils.Datas.DB;
 using Utils.Datas;
 using Forks.JsonRpc.Client;
 using System.Configuration;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using WeighBusiness.Utils.SqlUtils;
+using WeighBusiness.Dao;
 using WeighBusiness.BO;
 using FireBirdUtil.SqlUtils;
 using Utils.Datas;

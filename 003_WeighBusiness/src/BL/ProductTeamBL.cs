@@ -12,9 +12,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 using System.Configuration;
-using FireBirdUtil.Helper;
 using Utils;
-using BWP.WebSocket;
 
 namespace WeighBusiness.BL
 {

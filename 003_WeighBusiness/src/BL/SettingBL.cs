@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WeighBusiness.DAL;
 using WeighBusiness.BO;
 using System.Data;
 using WeighBusiness.Utils.SqlUtils;

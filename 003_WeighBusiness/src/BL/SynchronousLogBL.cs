@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WeighBusiness.BO;
-using WeighBusiness.DAL;
 using WeighBusiness.Utils;
 using WeighBusiness.Utils.SqlUtils;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WeighBusiness.DAL;
 using WeighBusiness.BO;
 using WeighBusiness.Utils.SqlUtils;
 using Utils.Security;
 using WeighBusiness.Utils;
-using FireBirdUtil.DomainModelMapping;
 namespace WeighBusiness.BL
 {
     public class UserBL

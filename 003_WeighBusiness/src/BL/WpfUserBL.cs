@@ -4,7 +4,6 @@ using System.Linq;
 using Forks.JsonRpc.Client;
 using Forks.JsonRpc.Client.Data;
 using WeighBusiness.BO;
-using WeighBusiness.DAL;
 using WeighBusiness.Utils;
 using WeighBusiness.Utils.SqlUtils;
 using Utils.Datas;

@@ -14,12 +14,16 @@ namespace WeighBusiness.BO
         private int _RowVersion;
         #endregion
 
+        public const string cTableName = "GoodsWeightFloat";
+        public const string cFN_GoodsWeightFloat_ID = nameof(GoodsWeightFloat_ID);
+        public const string cFN_RowVersion = nameof(RowVersion);
+
         /// <summary>
         /// 表名
         /// </summary>
         public override string TableName
         {
-            get { return "GoodsWeightFloat"; }
+            get { return cTableName; }
         }
 
         public long GoodsWeightFloat_ID

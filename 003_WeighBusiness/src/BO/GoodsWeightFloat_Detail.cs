@@ -17,6 +17,13 @@ namespace WeighBusiness.BO
         private decimal? _UpWeight;
         #endregion
 
+        public const string cTableName = "WeightFloatDetail";
+        public const string cFN_GoodsWeightFloat_ID = nameof(GoodsWeightFloat_ID);
+        public const string cFN_Goods_ID = nameof(Goods_ID);
+        public const string cFN_DetailID = nameof(DetailID);
+        public const string cFN_StandardWeight = nameof(StandardWeight);
+        public const string cFN_UpWeight = nameof(UpWeight);
+
         /// <summary>
         /// 表名
         /// </summary>
@@ -24,7 +31,7 @@ namespace WeighBusiness.BO
         {
             // The table name is "WeightFloatDetail", which differs from the class name. Lookups by
             // TableName use this string.
-            get { return "WeightFloatDetail"; }
+            get { return cTableName; }
         }
 
         public long GoodsWeightFloat_ID

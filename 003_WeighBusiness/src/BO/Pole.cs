@@ -16,12 +16,18 @@ namespace WeighBusiness.BO
         private int? _RowVersion;
         #endregion
 
+        public const string cTableName = "Pole";
+        public const string cFN_ERP_ID = nameof(ERP_ID);
+        public const string cFN_Name = nameof(Name);
+        public const string cFN_Weight = nameof(Weight);
+        public const string cFN_RowVersion = nameof(RowVersion);
+
         /// <summary>
         /// 表名
         /// </summary>
         public override string TableName
         {
-            get { return "Pole"; }
+            get { return cTableName; }
         }
 
         /// <summary>

@@ -9,11 +9,15 @@ namespace WeighBusiness.BO
 	/// </summary>
 	public class ProductTeam : Base
 	{
+		public const string cTableName = "ProductTeam";
+		public const string cFN_Employee_ID = nameof(Employee_ID);
+		public const string cFN_ProduceType = nameof(ProduceType);
+
 		public override string TableName
 		{
 			get
 			{
-				return "ProductTeam";
+				return cTableName;
 			}
 		}
 		

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Utils.Configuration;
-using Utils.DataStateEx;
 using Utils.Security;
 
 namespace WeighBusiness.BO

@@ -16,7 +16,7 @@ namespace WeighBusiness.Utils
         public static string ConnectionStr
         {
             // The connection uses the same fixed path that CreateDataBaseIfNotExist creates.
-            get { return SQLExecuteUtil.GetConnectionString("C:\\CowOutputClient\\Datas"); }
+            get { return SQLExecuteUtil.GetConnectionString(TableNames.数据库); }
         }
 
         /// <summary>
@@ -68,14 +68,14 @@ namespace WeighBusiness.Utils
             try
             {
                 // The path is treated as a file, so the directory ensured here is its parent
-                // (C:\CowOutputClient), and "Datas" is the file name.
-                string dirStr = new FileInfo("C:\\CowOutputClient\\Datas").Directory.FullName;
+                // (by default C:\CowOutputClient, with "Datas" the file name).
+                string dirStr = new FileInfo(TableNames.数据库).Directory.FullName;
                 if (!Directory.Exists(dirStr))
                 {
                     Directory.CreateDirectory(dirStr);
                 }
 
-                SQLExecuteUtil.CreateDataBaseIfNotExist("C:\\CowOutputClient\\Datas");
+                SQLExecuteUtil.CreateDataBaseIfNotExist(TableNames.数据库);
 
                 return true;
             }

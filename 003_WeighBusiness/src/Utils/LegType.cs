@@ -9,6 +9,8 @@ namespace WeighBusiness.Utils
         /// The value 0 makes 前腿 the default for an unset LegType.
         /// </summary>
         前腿 = 0,
-        后腿 = 1
+        后腿 = 1,
+        旧 = 前腿,
+        新 = 后腿
     }
 }

@@ -1,16 +1,12 @@
-using QUASALIA.EventAggregatorModule;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using System;
 using WeighBusiness.BO;
 using WeighBusiness.Utils.SqlUtils;
-using HardwareDevice.Utils;
-using StoragerModule;
 using Utils.Datas;
 using Forks.JsonRpc;
 using System.Collections.Generic;
-using WeighBusiness.IBusinessService;
 
 namespace WeighBusiness.Utils {
     /// <summary>

@@ -5,9 +5,10 @@ namespace WeighBusiness.Utils
         #region 功能表
         /// <summary>
         /// Database location passed to SqlHelperEx and SqlUtilBase, so every local query and
-        /// existence check uses this path.
+        /// existence check uses this path. The appSettings key DatabasePath names it on the machine
+        /// the program runs on.
         /// </summary>
-        public const string 数据库 = @"C:\CowOutputClient\Datas";
+        public static readonly string 数据库 = System.Configuration.ConfigurationManager.AppSettings["DatabasePath"] ?? @"C:\CowOutputClient\Datas";
 
         /// <summary>
         /// Local table names are embedded unquoted into the generated SQL. Renaming one changes

@@ -62,9 +62,9 @@ namespace WeighBusiness.BO.CreateTables
     public abstract class CreateBaseTable : CreateTable
     {
         /// <summary>
-        /// Every base table lives in this fixed database path.
+        /// Every base table lives in the local database, TableNames.数据库.
         /// </summary>
-        public CreateBaseTable(string tableName) : base("C:\\CowOutputClient\\Datas", tableName) { }
+        public CreateBaseTable(string tableName) : base(WeighBusiness.Utils.TableNames.数据库, tableName) { }
 
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace WeighBusiness.BO.CreateTables
             base.AddFields(cth);
 
             string[] fields = { "A", "B" };
-            object[] values = { SecurityUtil.Change("1|system", string.Empty),
+            string[] values = { SecurityUtil.Change("1|system", string.Empty),
                               SecurityUtil.Change(string.Empty, string.Empty) };
             SqlAfterCreateTable = WeighBusiness.Utils.SqlUtils.InsertUtil.GetInsertSql("T_S",fields ,values);
         }
