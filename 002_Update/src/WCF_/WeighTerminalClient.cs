@@ -6,6 +6,12 @@ namespace Update.WCF_
 {
     public class WeighTerminalClient : WeighTerminalServiceClient
     {
+        public WeighTerminalClient()
+            : base(new BasicHttpBinding(BasicHttpSecurityMode.None), new EndpointAddress(Url))
+        {
+
+        }
+
         private static string Url
         {
             get
