@@ -68,6 +68,9 @@ namespace CowOutputClient
             //同步产品班组数据
             ProductTeamBL.SyncProductTeam();
 
+            //同步存货称重浮动配置
+            GoodsWeightFloatBL.SyncGoodsWeightFloat();
+
             //加载生产批次
             BindCombProductBatch();
 
@@ -216,7 +219,7 @@ namespace CowOutputClient
             List<ProductCatalog> catalogs = ProductCatalogBL.GetProductCatalogs();
             // Only quick-menu details are cached. The product buttons are filtered from this
             // cache, so a change in product settings needs this method to run again.
-            catalogsDetails = ProductCatalogBL.GetProductCatalogDetails(IsQuickMenu: true);//快捷菜单=true
+            catalogsDetails = ProductCatalogBL.GetProductCatalogDetails(isSelected: true);//快捷菜单=true
             if (catalogs.Count() > 0)
             {
                 foreach (ProductCatalog catalog in catalogs)
