@@ -14,7 +14,10 @@ namespace System
         {
             return string.IsNullOrEmpty(value);
         }
+    }
 
+    public static class DecimalUtil
+    {
         /// <summary>
         /// 四舍五入到decimals位小数
         /// </summary>
