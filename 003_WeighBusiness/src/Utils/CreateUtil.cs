@@ -15,7 +15,7 @@ namespace WeighBusiness.Utils
         /// </summary>
         public static string ConnectionStr
         {
-            // The connection uses the same fixed path that CreateDataBaseIfNotExist creates.
+            // The connection uses the same path (TableNames.数据库) that CreateDataBaseIfNotExist creates.
             get { return SQLExecuteUtil.GetConnectionString(TableNames.数据库); }
         }
 
