@@ -74,6 +74,7 @@ namespace CowOutputClient
             //加载生产批次
             BindCombProductBatch();
 
+            mTeam = ProductTeamBL.GetProductTeam(wpfUser.Employee_ID);
             //加载屠宰计划列表
             BindGridProductPlan();
 
@@ -319,14 +320,14 @@ namespace CowOutputClient
         /// <param name="detail"></param>
         /// <param name="num"></param>
         /// <param name="weight"></param>
-        private void SetStandardWeight(GoodsWeightFloat_Detail floatData, ProCataGoods detail, decimal? num, WeightInfo weight)
+        private Boolean SetStandardWeight(GoodsWeightFloat_Detail floatData, ProCataGoods detail, decimal? num, WeightInfo weight)
         {
             if (floatData != null && floatData.StandardWeight != null)
             {
                 //如果产品目录商品存在标准重量，则验证当前称重重量与标准重量
                 if (!CheckGoodsWeight(detail, num, floatData))
                 {
-                    return;
+                    return false;
                 }
 
                 // When a standard weight is configured, the record stores the standard weight and
@@ -338,6 +339,7 @@ namespace CowOutputClient
                 // Callers always pass a non-null value here, because .Value throws on null.
                 weight.Weight = num.Value;
             }
+            return true;
         }
         /// <summary>
         /// 读取电子称称重数
@@ -362,7 +364,7 @@ namespace CowOutputClient
             // SecondNum.
             if (rbSingleWeight.IsChecked == true)
             {
-                if (_num == null && string.IsNullOrEmpty(ComWeight.Text)) WindowUtil.Err("没称重不能读入");
+                if (_num == null && string.IsNullOrEmpty(ComWeight.Text)) { WindowUtil.Err("没称重不能读入"); return; }
                 else if (!string.IsNullOrEmpty(ComWeight.Text)) _num = decimal.Parse(ComWeight.Text);
 
             }
@@ -412,12 +414,12 @@ namespace CowOutputClient
             {
                 if (rbSelectedNum.IsChecked == true)
                 {
-                    SetStandardWeight(floatData, detail, secnum, weight);
+                    if (!SetStandardWeight(floatData, detail, secnum, weight)) return;
                     weight.SecondNum = _num;
                 }
                 else
                 {
-                    SetStandardWeight(floatData, detail, _num ?? 0, weight);
+                    if (!SetStandardWeight(floatData, detail, _num ?? 0, weight)) return;
                 }
             }
             weight.SubWeight = tare;
