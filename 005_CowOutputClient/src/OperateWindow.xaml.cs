@@ -85,6 +85,7 @@ namespace CowOutputClient
         private void CreateOutPut_Click_1(object sender, RoutedEventArgs e)
         {
             if (combProductBatch.SelectedValue == null) throw new ApplicationException("请选择分割生产批次");
+            if (mTeam == null) throw new ApplicationException("当前用户没有生产班组");
             //选中称重信息
             List<WeightInfo> weightInfos = gridWeightInfo.ItemsSource as List<WeightInfo>;
             // This query is deferred and runs again at Count() and again when the IDs are updated
@@ -653,9 +654,10 @@ namespace CowOutputClient
             CalendarSelecterWindow calendar = new CalendarSelecterWindow();
             if (calendar.ShowDialog() == true)
             {
+                // The date range requires the start date to be no later than the end date. A refused
+                // date is not kept.
+                if (mProduceStartDate > calendar.Result) throw new ApplicationException("结束日期不能小于开始日期");
                 mProduceDate = calendar.Result;
-                // The date range requires the start date to be no later than the end date.
-                if (mProduceStartDate > mProduceDate) throw new ApplicationException("结束日期不能小于开始日期");
                 txtProductDate.Text = calendar.Result.ToString("yyyy-MM-dd");
                 BindCombProductBatch();
                 BindGridProductPlan();
@@ -666,8 +668,8 @@ namespace CowOutputClient
             CalendarSelecterWindow calendar = new CalendarSelecterWindow();
             if (calendar.ShowDialog() == true)
             {
+                if (calendar.Result > mProduceDate) throw new ApplicationException("开始日期不能大于结束日期");
                 mProduceStartDate = calendar.Result;
-                if (mProduceStartDate > mProduceDate) throw new ApplicationException("开始日期不能大于结束日期");
                 txtProduceStartDate.Text = calendar.Result.ToString("yyyy-MM-dd");
                 BindCombProductBatch();
                 BindGridProductPlan();
@@ -682,7 +684,11 @@ namespace CowOutputClient
             {
                 ComWeight.Text = num;
             }
-            if (string.IsNullOrEmpty(ComWeight.Text)) WindowUtil.Err("称上没有重量");
+            if (string.IsNullOrEmpty(ComWeight.Text))
+            {
+                WindowUtil.Err("称上没有重量");
+                return;
+            }
             // The tare is taken from the current display, and the configured "Weight" overrides it
             // when set. The button then shows the tare value as a visible cue.
             tare = decimal.Parse(ComWeight.Text);

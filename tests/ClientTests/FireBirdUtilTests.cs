@@ -72,6 +72,8 @@ namespace ClientTests
                 helper.CreateTransaction();
                 helper.Insert("Items", new Dictionary<string, object> { { "Name", "y" }, { "Amount", "null" } });
                 Assert.Equal(DBNull.Value, helper.Query("select Amount from Items where Name='y'").Rows[0][0]);
+                helper.Update("Items", new Dictionary<string, object> { { "Amount", null } }, "where Name='O''Brien'");
+                Assert.Equal(DBNull.Value, helper.Query("select Amount from Items where Name='O''Brien'").Rows[0][0]);
                 helper.Rollback();
             }
             using (var helper = new SqlHelper(db))

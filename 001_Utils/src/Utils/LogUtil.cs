@@ -12,9 +12,9 @@ namespace Utils
         /// <param name="level"></param>       
         public static void LogLine(string message, string level = "info", bool console = true, bool logFile = true)
         {
-            // h is a 12-hour clock with no AM/PM, and fields are not zero-padded. For example,
-            // 14:05:07 prints as "2:5:7". "/" becomes the culture's date separator.
-            string dset = String.Format("{0:yyyy/M/d h:m:s} [{1}] ", DateTime.Now, level);
+            // H is a 24-hour clock, and fields are not zero-padded. For example, 14:05:07 prints
+            // as "14:5:7". "/" becomes the culture's date separator.
+            string dset = String.Format("{0:yyyy/M/d H:m:s} [{1}] ", DateTime.Now, level);
             if (console)
             {
                 Console.Write(dset);

@@ -17,7 +17,8 @@ namespace Update.Utils
         public static long InsertWeigh(ClientWeigh client)
         {
             LoginUtil.CheckLogin();
-            return new WeighTerminalClient().InsertWeigh(Config.Ticket, client);
+            using (WeighTerminalClient weighClient = new WeighTerminalClient())
+                return weighClient.InsertWeigh(Config.Ticket, client);
         }
         /// <summary>
         /// 获取系统记录ID
@@ -30,7 +31,8 @@ namespace Update.Utils
         public static long GetSystemWeighID(long terminalWeighID, DateTime createDate)
         {
             LoginUtil.CheckLogin();
-            return new WeighTerminalClient().GetSystemWeighID(Config.Ticket, Config.TerminalID, terminalWeighID, createDate);
+            using (WeighTerminalClient weighClient = new WeighTerminalClient())
+                return weighClient.GetSystemWeighID(Config.Ticket, Config.TerminalID, terminalWeighID, createDate);
         }
         /// <summary>
         /// 通过远程终端记录ID，删除远程后台的记录
@@ -42,7 +44,8 @@ namespace Update.Utils
         public static int DeleteWeigh(long remoteWeighID)
         {
             LoginUtil.CheckLogin();
-            return new WeighTerminalClient().DeleteWeigh(Config.Ticket, remoteWeighID);
+            using (WeighTerminalClient weighClient = new WeighTerminalClient())
+                return weighClient.DeleteWeigh(Config.Ticket, remoteWeighID);
         }
     }
 }

@@ -53,19 +53,19 @@ namespace WeighBusiness.BL
             return isOk;
         }
 
-        public static void Delete(BatchNumberInfo info)
+        public static bool Delete(BatchNumberInfo info)
         {
             string sql = SqlUtil.GetDeleteSql("BatchNumInfo",
                 string.Format("where " +
-                              "BatchNumber_ID={0} and Routing_ID={1} and " +
-                              "ProductShift_ID={2} and " +
+                              "BatchNumber_ID{0} and Routing_ID{1} and " +
+                              "ProductShift_ID{2} and " +
                               "ProductLink='{3}'",
-                              info.BatchNumber_ID.ToString(),
-                              info.Routing_ID.ToString(),
-                              info.ProductShift_ID.ToString(),
+                              info.BatchNumber_ID == null ? " is null" : "=" + info.BatchNumber_ID.ToString(),
+                              info.Routing_ID == null ? " is null" : "=" + info.Routing_ID.ToString(),
+                              info.ProductShift_ID == null ? " is null" : "=" + info.ProductShift_ID.ToString(),
                               (info.ProductLink ?? string.Empty).Replace("'", "''")
                                ));
-            ExcuteSql(sql);
+            return ExcuteSql(sql);
         }
     }
 }

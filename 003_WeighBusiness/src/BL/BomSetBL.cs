@@ -464,7 +464,11 @@ namespace WeighBusiness.BL
                         // Recipes that no longer exist on the server are removed locally.
                         if (!rpcObjs.Any(x => x.Get<long>("BomSet_ID") == oldVersion.BomSet_ID))
                         {
-                            Delete(oldVersion.BomSet_ID);
+                            var delResult = Delete(oldVersion.BomSet_ID);
+                            if (!string.IsNullOrEmpty(delResult))
+                            {
+                                throw new ApplicationException(delResult);
+                            }
                         }
                     }
 

@@ -73,9 +73,8 @@ namespace WeighBusiness.BL
                 foreach (DataRow item in data.Rows)
                 {
                     dispatch = new DispatchBillDetail();
-                    // Both columns are parsed with int.Parse. A stored value above int.MaxValue
-                    // throws OverflowException, and a null column throws FormatException.
-                    dispatch.Detail_ID = int.Parse(item[0].ToString());
+                    // Detail_ID is read as a 64-bit id. A null column throws FormatException.
+                    dispatch.Detail_ID = long.Parse(item[0].ToString());
                     dispatch.RowVersion = int.Parse(item[1].ToString());
                     list.Add(dispatch);
                 }

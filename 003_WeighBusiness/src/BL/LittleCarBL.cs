@@ -8,6 +8,7 @@ using FireBirdUtil.SqlUtils;
 using System.Data;
 using WeighBusiness.Utils.SqlUtils;
 using WeighBusiness.Utils;
+using Utils.Datas;
 namespace WeighBusiness.BL
 {
     /// <summary>
@@ -73,7 +74,7 @@ namespace WeighBusiness.BL
             string sql = string.Format("select Weight from {0} where Name = '{1}'", "LittleCar", safeName);
             DataTable dataTable = SqlHelperEx.DoQuery(sql);
             if (dataTable.Rows.Count == 0) return null;
-            return (decimal?)(dataTable.Rows[0][0]);
+            return DataTypeUtil.GetDecimalNullNum(dataTable.Rows[0][0]);
         }
 
         /// <summary>

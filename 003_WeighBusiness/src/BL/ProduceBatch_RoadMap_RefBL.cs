@@ -72,15 +72,13 @@ namespace WeighBusiness.BL
             // fetched, and the existing rows stay.
             if (foodDomainID != null && !string.IsNullOrEmpty(foodDomainID.ToString()) && foodAccountingUnitID != null && !string.IsNullOrEmpty(foodAccountingUnitID.ToString()))
             {
-                // The table is cleared first and then refilled from the call, so the local copy is
-                // always a full reload. Because the delete commits before the settings are parsed
-                // and before the call, a non-numeric setting or a failed call leaves the table
-                // empty.
-                Delete();
-
+                // The table is cleared and then refilled from the call, so the local copy is
+                // always a full reload. The delete runs only after the settings are parsed and the
+                // call has answered, so a non-numeric setting or a failed call keeps the old rows.
                 //调用Rpc取值
                 string inFace = @"/MainSystem/B3_SolneRex/Rpcs/RpcFun/GetProduceBatch_RoadMap_Ref";
                 List<RpcObject> rpcList = RpcFacade.Call<List<RpcObject>>(inFace, long.Parse(foodDomainID.ToString()), long.Parse(foodAccountingUnitID.ToString()));
+                Delete();
 
                 if (rpcList.Count > 0)
                 {

@@ -203,7 +203,9 @@ namespace WeighBusiness.BL
 
                             if (!remoteVersion.Any(x => x.Item1 == oldVersion.ProductCatalog_ID))
                             {
-                                Delete(oldVersion.ProductCatalog_ID);
+                                string retInfo = Delete(oldVersion.ProductCatalog_ID);
+                                if (!string.IsNullOrEmpty(retInfo))
+                                    throw new ApplicationException(retInfo);
                             }
                         }
                     }
@@ -211,7 +213,9 @@ namespace WeighBusiness.BL
                 }
                 else
                 {
-                    ProductCatalogBL.Delete();
+                    string retInfo = ProductCatalogBL.Delete();
+                    if (!string.IsNullOrEmpty(retInfo))
+                        throw new ApplicationException(retInfo);
                 }
 
                 if (needInsertCatalogID.Count > 0)
@@ -357,9 +361,13 @@ namespace WeighBusiness.BL
                         string insertSql = InsertUtil.GetInsertSql("SelectedGoods",
                             new string[] { "ProductCatalog_ID", "Goods_ID" },
                             new string[] { data.ProductCatalog_ID.ToString(), data.Goods_ID.ToString() });
-                        sqlHelper.ExecuteNonQuery(insertSql,out b);
+                        string error;
+                        sqlHelper.ExecuteNonQuery(insertSql, out b, out error);
                         if (!b)
+                        {
                             sqlHelper.Rollback();
+                            throw new ApplicationException(error);
+                        }
                     }
                 }
                 sqlHelper.Commit();

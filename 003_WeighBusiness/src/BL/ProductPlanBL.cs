@@ -199,12 +199,13 @@ namespace WeighBusiness.BL
             using (SqlHelperEx sqlHe = new SqlHelperEx())
             {
                 sqlHe.CreateTransaction();
-                sqlHe.ExecuteNonQuery(sql, out isSuccess);
-                // A failed update is rolled back silently, with no exception or return value.
+                string error;
+                sqlHe.ExecuteNonQuery(sql, out isSuccess, out error);
+                // A failed update is rolled back and thrown, so the line is not taken as finished.
                 if (!isSuccess)
                 {
                     sqlHe.Rollback();
-                    return;
+                    throw new ApplicationException(error);
                 }
                 sqlHe.Commit();
             }
@@ -222,7 +223,7 @@ namespace WeighBusiness.BL
             var dt = SqlHelperEx.DoQuery("select ID from {0} where DetailID = {1}".FormatWith(ButcherFiniNumDAO.TABLE_NAME, detailID));
             if (dt.Rows.Count > 0)
             {
-                sql = String.Format("update ButcherFiniNum set FinishNumber = {0} where DetailID ={1}", finishNum, detailID);
+                sql = String.Format("update ButcherFiniNum set FinishNumber = {0} where DetailID ={1}", finishNum ?? 0, detailID);
             }
             else
             {
@@ -232,6 +233,7 @@ namespace WeighBusiness.BL
                         new string[]{detailID.ToString(),goodsId.ToString(),(finishNum??0).ToString()});
             }
             bool isSuccess = true;
+            string error;
 
             // Without she2 the write runs and commits in its own transaction.
             if (she2 == null)
@@ -239,11 +241,11 @@ namespace WeighBusiness.BL
                 using (SqlHelperEx sqlHe = new SqlHelperEx())
                 {
                     sqlHe.CreateTransaction();
-                    sqlHe.ExecuteNonQuery(sql, out isSuccess);
+                    sqlHe.ExecuteNonQuery(sql, out isSuccess, out error);
                     if (!isSuccess)
                     {
                         sqlHe.Rollback();
-                        return;
+                        throw new ApplicationException(error);
                     }
                     sqlHe.Commit();
                 }
@@ -252,12 +254,12 @@ namespace WeighBusiness.BL
             {
                 // With she2 the write joins the caller's transaction and is not committed here.
                 // The caller owns the commit, and a failure rolls back the caller's whole
-                // transaction.
-                she2.ExecuteNonQuery(sql, out isSuccess);
+                // transaction and is thrown to the caller.
+                she2.ExecuteNonQuery(sql, out isSuccess, out error);
                 if (!isSuccess)
                 {
                     she2.Rollback();
-                    return;
+                    throw new ApplicationException(error);
                 }
             }
 

@@ -15,7 +15,7 @@ namespace WeighBusiness.BL
     public static class ProductShiftBL
     {
         /// <summary>
-        /// Wraps the values in a ProductShift and inserts it into ProductTeam, discarding the
+        /// Wraps the values in a ProductShift and inserts it into ProductShift, discarding the
         /// result.
         /// </summary>
         public static void GetInsetShift(long WpfUser_ID, long shiftId, string productShift_Name)
@@ -31,7 +31,7 @@ namespace WeighBusiness.BL
       
         public static bool Insert(ProductShift shift)
         {
-            string tableName = "ProductTeam";
+            string tableName = "ProductShift";
             string[] columns = {
                 "WpfUser_ID",
                 "ProductShift_ID",
@@ -69,7 +69,7 @@ namespace WeighBusiness.BL
             if (updateItems.Count == 0)
                 return true;
             var updateSql = Utils.SqlUtils.UpdateUtil.GetUpdateString(
-                                 "ProductTeam",
+                                 "ProductShift",
                                  "WpfUser_ID",
                                  shift.WpfUser_ID.ToString(),
                                  updateItems.ToArray());
@@ -98,7 +98,7 @@ namespace WeighBusiness.BL
             if (updateItems.Count == 0)
                 return true;
             var updateSql = Utils.SqlUtils.UpdateUtil.GetUpdateString(
-                                 "ProductTeam",
+                                 "ProductShift",
                                  "WpfUser_ID",
                                  shift.WpfUser_ID.ToString(),
                                  updateItems.ToArray());
@@ -130,11 +130,11 @@ namespace WeighBusiness.BL
             return returnValue;
         }
         /// <summary>
-        /// Clears ProductTeam. A failure is rolled back and not reported.
+        /// Clears ProductShift. A failure is rolled back and not reported.
         /// </summary>
         public static void DeleteAll()
         {
-            var sql=FireBirdUtil.SqlUtils.SqlUtil.GetDeleteSql("ProductTeam");
+            var sql=FireBirdUtil.SqlUtils.SqlUtil.GetDeleteSql("ProductShift");
             using (var db=new SqlHelperEx())
             {
                 db.CreateTransaction();
@@ -159,7 +159,7 @@ namespace WeighBusiness.BL
         public static void SyncProductShift()
         {
             // The local table is cleared before the server is called. If the call throws,
-            // ProductTeam stays empty until the next successful sync.
+            // ProductShift stays empty until the next successful sync.
             DeleteAll();
             string rpcpath = "/MainSystem/B3_SolneRex/Rpcs/RpcFun/GetCurrtUserProductShift";
             

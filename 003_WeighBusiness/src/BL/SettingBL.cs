@@ -49,7 +49,11 @@ namespace WeighBusiness.BL
             s.RecentUserID = recentUserID;
             s.RecentUserName = recentUserName;
             var tempSetting = SettingDataEx.ToSetting(s);
-            Update(tempSetting, false);
+            // With no settings row yet there is no ID to update, so the row is added.
+            if (tempSetting.ID == 0)
+                Insert(tempSetting);
+            else
+                Update(tempSetting, false);
         }
 
 

@@ -20,14 +20,16 @@ namespace WeighBusiness.BL
             if (log != null)//数据库里已经存在就不必再插入
             {
                 dmo.ID = log.ID;
+                if (GetNeedUpdateItems(dmo, log).Count == 0) return true;//没有修改
                 return Update(dmo);//需要保存消息
             }
             var tableName = "T_SL";
-            string[] columns = { "BillTypeID", "TerminalBillID", "RemoteBillID" };
+            string[] columns = { "BillTypeID", "TerminalBillID", "RemoteBillID", "SynchronousMessage" };
             string[] values ={
                             dmo.BillTypeID.ToString(),
                             dmo.TerminalBillID.ToString(),
                             dmo.RemoteBillID.ToString(),
+                            dmo.SynchronousMessage,
                         };
             var tempSql = InsertUtil.GetInsertSql(tableName, columns, values);
             if (string.IsNullOrEmpty(tempSql))//没有数据需要插入

@@ -153,13 +153,23 @@ namespace WeighBusiness.BL
                 list.Add("IsAdmin");
                 list.Add(user.IsAdmin.ToString());
             }
+            if (user.IsDomainManager != oldUser.IsDomainManager)
+            {
+                list.Add("IsDomainManager");
+                list.Add(user.IsDomainManager.ToString());
+            }
+            if (user.ERP_User_ID != oldUser.ERP_User_ID)
+            {
+                list.Add("ERP_User_ID");
+                list.Add(user.ERP_User_ID.ToString());
+            }
             return list;
         }
         /// <summary>
         /// 删除用户
         /// </summary>
         /// <param name="userID"></param>
-        public static void Delete(long userID)
+        public static bool Delete(long userID)
         {
             var sql = FireBirdUtil.SqlUtils.SqlUtil.GetDeleteSql("T_U", "where id=" + userID.ToString());
             using (SqlHelperEx sqlHelper = new SqlHelperEx())
@@ -171,6 +181,7 @@ namespace WeighBusiness.BL
                     sqlHelper.Rollback();
                 else
                     sqlHelper.Commit();
+                return re;
             }
         }
         /// <summary>

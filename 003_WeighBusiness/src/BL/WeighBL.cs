@@ -60,7 +60,16 @@ namespace WeighBusiness.BL
             // A slip that is already approved gets no second write and no second sync record.
             if (weigh.IsChecked) return true;
             weigh.IsChecked = true;
-            bool flag = Update(weigh);
+            bool flag = false;
+            try
+            {
+                flag = Update(weigh);
+            }
+            finally
+            {
+                // A failed write leaves the slip unapproved in memory, as it is in the database.
+                if (!flag) weigh.IsChecked = false;
+            }
             if (flag)
                 SynchronousUtil.InsertWeighSynchronous(weigh.ID);
             return flag;
@@ -109,16 +118,16 @@ namespace WeighBusiness.BL
         {
             // Optimistic check: the stored RowVersion must still equal the one loaded with this
             // object. Otherwise another edit came first.
+            // A head row deleted since the slip was opened counts as changed too.
             Weigh oldWeigh = Load(weigh.ID);
-            if (oldWeigh.RowVersion != weigh.RowVersion) throw new ApplicationException("对象已经被更改，请重新打开");
+            if (oldWeigh == null || oldWeigh.RowVersion != weigh.RowVersion) throw new ApplicationException("对象已经被更改，请重新打开");
 
-            // Bumped before the SQL is built, so the new value is both written and left on the
-            // object. For example, 4 is read and 5 is stored.
-            weigh.RowVersion++;
+            // The next version is written, and left on the object only once the write commits.
+            // For example, 4 is read and 5 is stored.
             // Holds flat name/value pairs, such as ["IsChecked","True","RowVersion","5"].
             IList<string> fields = GetNeedUpdateItems(weigh, oldWeigh);
             //auto update RowVersion
-            fields.Add("RowVersion"); fields.Add(weigh.RowVersion.ToString());
+            fields.Add("RowVersion"); fields.Add((weigh.RowVersion + 1).ToString());
 
             string updateHeadSql = UpdateUtil.GetUpdateString("T_W", "ID", weigh.ID.ToString(),
                 fields.ToArray());
@@ -181,7 +190,11 @@ namespace WeighBusiness.BL
                     }
                 }
                 // Every failure has already returned above, so result is true here.
-                if (result) ex.Commit();
+                if (result)
+                {
+                    ex.Commit();
+                    weigh.RowVersion++;
+                }
                 else ex.Rollback();
             }
             return result;
@@ -192,12 +205,12 @@ namespace WeighBusiness.BL
             if (weigh.ID > 0) return Update(weigh);
 
             // A new slip is always stored with Remote_Weigh_ID null and RowVersion 1.
-            // CreateDateTime must have a value, and only its date part is written.
+            // CreateDateTime must have a value, and it is written with its time of day.
             string saveHeadSql = InsertUtil.GetInsertSql("T_W",
                 new string[]{"IsChecked","CreateDateTime","Car_ID",
                 "CarNumber","Number","HeadWeight","Remote_Weigh_ID",
                 "RowVersion"}, new string[]{
-                    weigh.IsChecked.ToString(), weigh.CreateDateTime.Value.ToShortDateString(), weigh.Car_ID.ToString(),
+                    weigh.IsChecked.ToString(), weigh.CreateDateTime.Value.ToString("yyyy-MM-dd HH:mm:ss"), weigh.Car_ID.ToString(),
                     DataTypeUtil.ToStringNullIfNull(weigh.CarNumber), DataTypeUtil.ToStringNullIfNull(weigh.Number),
                     DataTypeUtil.ToStringNullIfNull(weigh.HeadWeight), "null", "1"});
             if (string.IsNullOrEmpty(saveHeadSql))
@@ -216,6 +229,7 @@ namespace WeighBusiness.BL
                 // can point at the new head.
                 long id =ex.GetCurrentID("T_W");
                 weigh.ID =id;
+                weigh.RowVersion = 1;
 
                 List<string> insertDetailSqls = InsertDetailsSqls(weigh.Details, id);
                 // A slip with no details commits just the head.

@@ -258,8 +258,8 @@ namespace WeighBusiness.BL
         }
 
         /// <summary>
-        /// With she2, a failure rolls back the caller's transaction without throwing, unlike
-        /// Insert. Success is left for the caller to commit.
+        /// With she2, a failure rolls back the caller's transaction and throws, as Insert does.
+        /// Success is left for the caller to commit.
         /// </summary>
         public static void DeleteByID(long id, SqlHelperEx she2 = null)
         {
@@ -279,9 +279,13 @@ namespace WeighBusiness.BL
             }
             else
             {
-                she2.ExecuteNonQuery(sql, out isSuccess);
+                string error;
+                she2.ExecuteNonQuery(sql, out isSuccess, out error);
                 if (!isSuccess)
+                {
                     she2.Rollback();
+                    throw new ApplicationException(error);
+                }
             }
         }
     }

@@ -14,7 +14,7 @@ namespace WeighBusiness.BO
 		{
 			get
 			{
-				return "ProductTeam";
+				return "ProductShift";
 			}
 
 		}

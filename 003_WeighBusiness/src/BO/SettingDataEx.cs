@@ -82,7 +82,7 @@ namespace WeighBusiness.BO
             foreach (var item in configItem)
             {
 
-                string[] keyValue = item.Split(ConfigSplit);
+                string[] keyValue = item.Split(new char[] { ConfigSplit }, 2);
                 if (keyValue.Length != 2 || keyValue[0].IsNullOrEmpty()) continue;
 
                 data.Setting[keyValue[0]] = keyValue[1];

@@ -363,6 +363,10 @@ namespace SerialPortWebSocketAdapter
                     weightStr = string.Format(config.Format, result2);
                     LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", weightStr, flag2, _isDelying), "info", true, true);
                 }
+                else
+                {
+                    weightStr = result2.ToString();
+                }
                 // OnlySteady set to 1 blanks readings whose stable bit is set.
                 bool result3 = config.OnlySteady != null && config.OnlySteady == 1 && config.OnlySteady != null && !flag2;
                 if (result3) {
@@ -391,9 +395,7 @@ namespace SerialPortWebSocketAdapter
                 }else{
                     TimeSpan? _time = DateTime.Now - _startDelyTime;
                     if (_time != null){
-                        // Seconds is the 0 to 59 component of the elapsed time, so the hold can
-                        // end only for a Delay below 60.
-                        if (_time.Value.Seconds >= config.Delay.Value) {
+                        if (_time.Value.TotalSeconds >= config.Delay.Value) {
                             _isDelying = false; 
                             _startDelyTime = null;
                             _waitingZero = true;
@@ -474,8 +476,12 @@ namespace SerialPortWebSocketAdapter
 
                 if (!string.IsNullOrEmpty(config.Format))
                 {
-                    // Without Format, the raw frame text is returned rather than the dotted value.
                     weightStr = string.Format(config.Format, result);
+                }
+                else
+                {
+                    // Without Format, the parsed weight is returned, not the raw frame text.
+                    weightStr = result.ToString();
                 }
 
                 return weightStr;
@@ -510,10 +516,10 @@ namespace SerialPortWebSocketAdapter
         private ReadParamEventHandler OnReadParamEvent;
         public event ReadParamEventHandler ReadParam
         {
-            // Each handler is wrapped in a new delegate. Removal still matches because the
-            // wrappers compare equal by target and method.
-            add { OnReadParamEvent += new ReadParamEventHandler(value.Invoke); }
-            remove { OnReadParamEvent -= new ReadParamEventHandler(value.Invoke); }
+            // Handlers are added as they are, so removal matches a new delegate for the same
+            // target and method.
+            add { OnReadParamEvent += value; }
+            remove { OnReadParamEvent -= value; }
         }
         /// <summary>
         /// 流量与
@@ -582,8 +588,11 @@ namespace SerialPortWebSocketAdapter
                 Closing = false;
             }
             catch (Exception) {
-                // If Open fails, a new SerialPort is built in place of the old one.
+                // If Open fails, or the port was disposed, a new SerialPort is built in place of
+                // the old one and opened; a second failure is logged.
+                if (port != null) port.Dispose();
                 ReadSerialPort();
+                OpenSerialPort();
             }
         }
         public static Thread thread1;
@@ -705,6 +714,8 @@ namespace SerialPortWebSocketAdapter
                 // before the first reading.
                 if (lastSendTime != null && (DateTime.Now - lastSendTime).Value.TotalMilliseconds >= mill && lastMsg !="") {
                     OnReadParamEvent.Invoke("0");
+                    // Sent once: the next reading sets lastMsg again.
+                    lastMsg = "";
                 }
             }
         }
@@ -730,7 +741,7 @@ namespace SerialPortWebSocketAdapter
             port.ErrorReceived += (sender, e) =>
             {
 
-                LogUtil.LogError(new Exception(string.Format("串口接收到一个错误,类型为{0}", e.ToString())));
+                LogUtil.LogError(new Exception(string.Format("串口接收到一个错误,类型为{0}", e.EventType)));
             };
             var receiver = new ReceiverManager();
             // Runs on a thread-pool thread. Listening is polled by the close paths to wait for
@@ -747,6 +758,11 @@ namespace SerialPortWebSocketAdapter
                     }
                     catch (System.Threading.ThreadAbortException ex) {
                         LogUtil.LogError("Abort:" + ex.ToString());
+                        break;
+                    }
+                    catch (Exception ex) {
+                        // A failed read or handler is logged here, so Listening is still reset.
+                        LogUtil.LogError(ex);
                         break;
                     }
                 }

@@ -144,7 +144,8 @@ namespace SerialPortWebSocketAdapter
             // The server is started before the serial port is opened, so the first decoded reading
             // already has somewhere to go.
             ReadSerialPort();
-            new System.Threading.Thread(ClearMsgTask).Start();
+            // A background thread, so the program ends once the console line is read.
+            new System.Threading.Thread(ClearMsgTask) { IsBackground = true }.Start();
 
             // This blocks the main thread on console input; the line that is read is not used.
             var clearKey = System.Console.ReadLine();
@@ -225,17 +226,21 @@ namespace SerialPortWebSocketAdapter
             if (Config.Parity == "Odd") port.Parity = Parity.Odd;
             port.ErrorReceived += delegate(object sender, SerialErrorReceivedEventArgs e)
                 {
-                    LogUtil.LogError(new Exception(string.Format("串口接收到一个错误,类型为{0}", e)));
+                    LogUtil.LogError(new Exception(string.Format("串口接收到一个错误,类型为{0}", e.EventType)));
                 };
 
             port.DataReceived += delegate
                 {
                     // DataReceived is raised on a thread-pool thread; Append takes the lock that
-                    // guards the shared buffer and flags.
-                    while (port.BytesToRead > 0)
+                    // guards the shared buffer and flags. Overlapping events drain the port one at
+                    // a time, so the bytes are appended in the order they were read.
+                    lock (port)
                     {
-                        var nextByte = Convert.ToByte(port.ReadByte());
-                        ReceiverManager.Append(nextByte);
+                        while (port.BytesToRead > 0)
+                        {
+                            var nextByte = Convert.ToByte(port.ReadByte());
+                            ReceiverManager.Append(nextByte);
+                        }
                     }
                 };
             // A failed open is only logged; the service keeps running and serves no weight data.
@@ -626,12 +631,15 @@ namespace SerialPortWebSocketAdapter
                 }
                 /*尝试进行延迟处理来处理数据变更后未及时稳定的情况*/
                 DelySomeTime(resultNumber);
-                // Without Format, message still holds the raw packet text rather than the parsed
-                // number, and nothing is logged.
+                // Without Format, the parsed number is sent as it is, and nothing is logged.
                 if (!string.IsNullOrEmpty(Config.Format))
                 {
                     message = string.Format(Config.Format, resultNumber);
                     LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", message, steady, _isDelying));
+                }
+                else
+                {
+                    message = resultNumber.ToString();
                 }
                 // With OnlySteady set to 1, unsteady readings are blanked.
                 if (Config.OnlySteady == 1 && Config.OnlySteady != null && !steady)
@@ -679,7 +687,7 @@ namespace SerialPortWebSocketAdapter
                         // For example, with Delay 2, readings from the first nonzero one until 2
                         // seconds later are suppressed, and the rest are shown until the weight
                         // returns to zero.
-                        if (now.Value.Seconds >= Config.Delay)
+                        if (now.Value.TotalSeconds >= Config.Delay)
                         {
                             /*延时时间到达,解除延时并记录事件为0,表示应该等待称量状态回零才允许非零值使用*/
                             _isDelying = false;
@@ -755,6 +763,11 @@ namespace SerialPortWebSocketAdapter
                 if (!string.IsNullOrEmpty(Config.Format))
                 {
                     message = string.Format(Config.Format, result);
+                }
+                else
+                {
+                    // Without Format, the parsed weight is sent, not the packet with its flags.
+                    message = result.ToString();
                 }
                 return message;
             }

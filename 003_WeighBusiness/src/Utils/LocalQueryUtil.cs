@@ -22,7 +22,7 @@ namespace WeighBusiness.Utils {
         /// <summary>
         /// 语句1[User]
         /// </summary>
-        private const string QueryUserSql_NoWhere = @"select ID,ERP_User_Name,ERP_User_Password,ERP_User_ID,IsDomainManager,UrlPath from {0}";
+        private const string QueryUserSql_NoWhere = @"select ID,ERP_User_Name,ERP_User_Password,ERP_User_ID,IsDomainManager,UrlPath,IsAdmin from {0}";
         #endregion
         #region WpfUser表
         /// <summary>
@@ -48,13 +48,13 @@ namespace WeighBusiness.Utils {
         /// <summary>
         /// 语句5[RoadMap]
         /// </summary>
-        private const string QueryRoadMap_OutputDetailSql_Where = @"select Detail_ID,Goods_ID,Goods_Name,Goods_Code,RoadMap_Name,Routing_ID,RowVersion,ProductShift_ID,ProductShift_Name,RoadMap_ID from {0} where Routing_ID={1} and ProductShift_ID = {2}";
+        private const string QueryRoadMap_OutputDetailSql_Where = @"select Detail_ID,Goods_ID,Goods_Name,Goods_Code,RoadMap_Name,Routing_ID,RowVersion,ProductShift_ID,ProductShift_Name,RoadMap_ID from {0} where Routing_ID is not distinct from {1} and ProductShift_ID = {2}";
 
 
         /// <summary>
         /// 语句6[RoadMap]
         /// </summary>
-        private const string QueryRoadMap_OutputDetailSql_Where2 = @"select * from(select detail.Detail_ID,detail.Goods_ID,detail.Goods_Name,detail.Goods_Code,detail.RoadMap_Name,detail.Routing_ID,detail.RowVersion, detail.ProductShift_ID,detail.ProductShift_Name,detail.RoadMap_ID,sum(wInfo.NetWeight) as totalNetWeight,Goods.AllowDisplay from {0} detail left outer join {1} wInfo on detail.Detail_ID = wInfo.Detail_ID and wInfo.WeightType = 'Output' and wInfo.IsBatch = {2} and wInfo.BatchNumber_ID = {3} left outer join Goods on detail.Goods_ID = Goods.Goods_ID where detail.Routing_ID={4} and detail.ProductShift_ID = {5} group by detail.Detail_ID,detail.Goods_ID,detail.Goods_Name,detail.Goods_Code,detail.RoadMap_Name,detail.Routing_ID,detail.RowVersion,detail.ProductShift_ID,detail.ProductShift_Name,detail.RoadMap_ID,Goods.AllowDisplay ) rows {6} to {7}";
+        private const string QueryRoadMap_OutputDetailSql_Where2 = @"select * from(select detail.Detail_ID,detail.Goods_ID,detail.Goods_Name,detail.Goods_Code,detail.RoadMap_Name,detail.Routing_ID,detail.RowVersion, detail.ProductShift_ID,detail.ProductShift_Name,detail.RoadMap_ID,sum(wInfo.NetWeight) as totalNetWeight,Goods.AllowDisplay from {0} detail left outer join {1} wInfo on detail.Detail_ID = wInfo.Detail_ID and wInfo.WeightType = 'Output' and wInfo.IsBatch = {2} and wInfo.BatchNumber_ID is not distinct from {3} left outer join Goods on detail.Goods_ID = Goods.Goods_ID where detail.Routing_ID is not distinct from {4} and detail.ProductShift_ID = {5} group by detail.Detail_ID,detail.Goods_ID,detail.Goods_Name,detail.Goods_Code,detail.RoadMap_Name,detail.Routing_ID,detail.RowVersion,detail.ProductShift_ID,detail.ProductShift_Name,detail.RoadMap_ID,Goods.AllowDisplay ) rows {6} to {7}";
         #endregion
         #region ProductShift表
         /// <summary>
@@ -501,8 +501,8 @@ where Local_Weigh_ID = {1}".FormatWith("T_W_D", localWeighID);
         /// <returns></returns>
         public static ObservableCollection<RoadMap_OutputDetail> GetAllLocalRoadMap_OutputDetail(long? Routing_ID, long shiftId) {
             // This variant has no paging and no weight totals. Routing_ID and shiftId are inserted
-            // without quotes.
-            string sql = QueryRoadMap_OutputDetailSql_Where.FormatWith("OutDetail", Routing_ID, shiftId);
+            // without quotes, and a null Routing_ID matches details that have none.
+            string sql = QueryRoadMap_OutputDetailSql_Where.FormatWith("OutDetail", (object)Routing_ID ?? "null", shiftId);
             DataTable dt = SqlHelperEx.DoQuery(sql);
             if (dt.Rows.Count == 0) {
                 return new ObservableCollection<RoadMap_OutputDetail>();
@@ -538,7 +538,7 @@ where Local_Weigh_ID = {1}".FormatWith("T_W_D", localWeighID);
             // Uses the same six-row paging as the intake query, so pageIndex 2 gives rows 7 to 12.
             // The batch flag is always 0 here, so only weighings with IsBatch = 0, of type Output
             // and for the given batch, are summed.
-            string sql = QueryRoadMap_OutputDetailSql_Where2.FormatWith("OutDetail", "WeightInfo", "0", batchNumberId, Routing_ID, shiftId, pageIndex == 1 ? 1 : ((pageIndex - 1) * 6) + 1, (pageIndex * 6));
+            string sql = QueryRoadMap_OutputDetailSql_Where2.FormatWith("OutDetail", "WeightInfo", "0", (object)batchNumberId ?? "null", (object)Routing_ID ?? "null", shiftId, pageIndex == 1 ? 1 : ((pageIndex - 1) * 6) + 1, (pageIndex * 6));
             DataTable dt = SqlHelperEx.DoQuery(sql);
             if (dt.Rows.Count == 0) {
                 return new ObservableCollection<RoadMap_OutputDetail>();
@@ -592,7 +592,7 @@ where Local_Weigh_ID = {1}".FormatWith("T_W_D", localWeighID);
         }
 
         private static ProductShift GetLocalProductShiftFromSql(string querySql, string key, object value) {
-            querySql = querySql.FormatWith("ProductTeam", key, EscapeSqlValue(value));
+            querySql = querySql.FormatWith("ProductShift", key, EscapeSqlValue(value));
             DataTable dt = SqlHelperEx.DoQuery(querySql);
 
             if (dt.Rows.Count == 0) {
@@ -603,7 +603,7 @@ where Local_Weigh_ID = {1}".FormatWith("T_W_D", localWeighID);
         }
         public static List<ProductShift> GetLocalProductShifts(long wpfUser_ID) {
             List<ProductShift> lstProductShifts = new List<ProductShift>();
-            string querySql = QueryProductShiftSql_Where.FormatWith("ProductTeam", "WpfUser_ID", wpfUser_ID);
+            string querySql = QueryProductShiftSql_Where.FormatWith("ProductShift", "WpfUser_ID", wpfUser_ID);
             DataTable dt =SqlHelperEx.DoQuery(querySql);
             // Returns null, not an empty list, when the user has no shift.
             if (dt.Rows.Count == 0) {
@@ -627,7 +627,7 @@ where Local_Weigh_ID = {1}".FormatWith("T_W_D", localWeighID);
             // An aggregate with no GROUP BY always yields exactly one row, so the null return is
             // not reached when nothing matches. With no matching weighings the sum comes back null
             // and the count 0. Item1 is the total net weight and Item2 the number of weighings.
-            string sql = "select sum(NetWeight),count(ID) from {0} where Detail_ID = {1} and IsBatch = {2} and WeightType = '{3}' and BatchNumber_ID = {4} ".FormatWith("WeightInfo", Detail_ID,  isBatch ? "1" : "0", type.ToString(), BatchNumber_ID);
+            string sql = "select sum(NetWeight),count(ID) from {0} where Detail_ID = {1} and IsBatch = {2} and WeightType = '{3}' and BatchNumber_ID is not distinct from {4} ".FormatWith("WeightInfo", Detail_ID,  isBatch ? "1" : "0", type.ToString(), (object)BatchNumber_ID ?? "null");
             DataTable dt = SqlHelperEx.DoQuery(sql);
             if (dt.Rows.Count == 0) {
                 return null;

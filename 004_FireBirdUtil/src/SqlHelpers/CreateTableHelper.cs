@@ -70,6 +70,10 @@ namespace FireBirdUtil.SqlHelpers
                 helper.Rollback();
                 throw new ApplicationException(ex.ToString());
             }
+            finally
+            {
+                helper.Dispose();
+            }
         }
         private static List<string> GetFieldSqls(string tableName, List<FieldInfo> fieldInfos, out string selectGeneratorCountSql,
             out string dropGeneratorSql, out string addGeneratorSql, out string addTriggerSql)
@@ -105,6 +109,10 @@ namespace FireBirdUtil.SqlHelpers
             {
                 helper.Rollback();
                 throw new ApplicationException(ex.ToString());
+            }
+            finally
+            {
+                helper.Dispose();
             }
         }
     }

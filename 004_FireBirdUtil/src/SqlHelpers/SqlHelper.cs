@@ -55,19 +55,20 @@ namespace FireBirdUtil.SqlHelpers
 
         public void Insert(string tableName, IDictionary<string, object> fieldsValues)
         {
-            InsertHelper helper = new InsertHelper(_Database, _Connection, _Transaction);
+            // Without CreateTransaction the helper runs the statement on its own connection.
+            InsertHelper helper = _Transaction == null ? new InsertHelper(_Database) : new InsertHelper(_Database, _Connection, _Transaction);
             helper.Insert(tableName, fieldsValues);
         }
 
         public void Delete(string tableName, string conditions)
         {
-            var helper = new DeleteHelper(_Database, _Connection, _Transaction);
+            var helper = _Transaction == null ? new DeleteHelper(_Database) : new DeleteHelper(_Database, _Connection, _Transaction);
             helper.Delete(tableName, conditions);
         }
 
         public void Update(string tableName, Dictionary<string, object> newValues, string conditions)
         {
-            var helper = new UpdateHelper(_Database, _Connection, _Transaction);
+            var helper = _Transaction == null ? new UpdateHelper(_Database) : new UpdateHelper(_Database, _Connection, _Transaction);
             helper.Update(tableName, newValues, conditions);
         }
 
@@ -123,6 +124,7 @@ namespace FireBirdUtil.SqlHelpers
             {
                 _Connection.Close();
             }
+            GC.SuppressFinalize(this);
         }
 
         #endregion

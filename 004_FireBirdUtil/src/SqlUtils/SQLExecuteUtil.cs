@@ -87,9 +87,14 @@ namespace FireBirdUtil.SqlUtils
             FbConnection conn = new FbConnection(GetConnectionString(database));
             conn.Open();
             string sql = SqlUtil.GetCreateTableSql(tableName, tableParams);
-            SqlExecuteBaseUtil.ExecuteNonQuery(conn, null, sql);
-
-            conn.Close();
+            try
+            {
+                SqlExecuteBaseUtil.ExecuteNonQuery(conn, null, sql);
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
         /// <summary>

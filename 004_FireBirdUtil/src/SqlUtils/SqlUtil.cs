@@ -72,6 +72,7 @@ namespace FireBirdUtil.SqlUtils
         }
         static string UpdateValueToString(object obj)
         {
+            if (obj == null) return "null";
             return "'" + obj.ToString().Replace("'", "''") + "'";
         }
 

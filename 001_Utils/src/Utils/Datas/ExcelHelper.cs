@@ -31,9 +31,10 @@ namespace Utils.Datas
                     }
                     try
                     {
-                        // The row at firstRow supplies the column names. Each table is named after
-                        // its sheet, and sheets without data rows are left out.
-                        DataTable dt = cells.ExportDataTable(firstRow, firstColumn, cells.MaxDataRow + 1, cells.MaxDataColumn + 1, true);
+                        // The row at firstRow supplies the column names, and the last
+                        // invalidEndRowNumber rows are left out. Each table is named after its
+                        // sheet, and sheets without data rows are left out.
+                        DataTable dt = cells.ExportDataTable(firstRow, firstColumn, cells.MaxDataRow + 1 - firstRow - invalidEndRowNumber, cells.MaxDataColumn + 1 - firstColumn, true);
                         dt.TableName = worksheet.Name;
                         if (dt != null && dt.Rows.Count > 0)
                         {

@@ -14,7 +14,7 @@ namespace Utils.Files
             string fileContent = string.Empty;
             try
             {
-                FileStream fileStream = new FileStream(path, FileMode.Open);
+                FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 StreamReader sr = new StreamReader(fileStream, Encoding.Default);
                 while (true)
                 {

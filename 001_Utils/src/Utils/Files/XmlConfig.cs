@@ -18,8 +18,14 @@ namespace Utils.Files
         {
             var ser = new XmlSerializer(typeof(T));
             TextWriter writer = new StreamWriter(fileName_pathAndFileName);
-            ser.Serialize(writer, setting);
-            writer.Close();
+            try
+            {
+                ser.Serialize(writer, setting);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
         /// <summary>
@@ -238,7 +244,7 @@ namespace Utils.Files
 
                 foreach (System.Xml.XmlNode child in currentChildren)//结点类型：Element CDATA Comment DocumentType
                 {
-                    if (child.Attributes.Count > 0)
+                    if (child.Attributes != null && child.Attributes.Count > 0)
                     {
                         TrinaryValue tv = new TrinaryValue();
                         foreach (System.Xml.XmlAttribute one in child.Attributes)

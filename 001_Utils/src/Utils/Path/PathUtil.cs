@@ -13,9 +13,8 @@ namespace Utils.Path
         /// <returns></returns>
         public static string GetApplicationPath()
         {
-            // This is the process working directory, which can differ from the executable's
-            // folder. It depends on how the program was started or on later changes to it.
-            return Environment.CurrentDirectory;
+            // The program's own folder, whatever the working directory is.
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
         }
         /// <summary>
         /// 得到Application下路径 "c:\xx\xx\xxx\applicationName"

@@ -9,7 +9,7 @@ namespace Utils.Printers
         /// <returns>该行文本之后应该开始的x</returns>
         public static Point DrawText(Point startPoint, DrawingContext dc, string text, double fontSize, double textLeftMargin, double lineDistance, Typeface typeFace, out double nextLineY)
         {
-            FormattedText formattedText = GetFormattedText(text, typeFace, fontSize);
+            FormattedText formattedText = GetFormattedText(text ?? string.Empty, typeFace, fontSize);
             double textHeight;
             // An empty cell is measured with a sample CJK glyph so it keeps full row height.
             if (string.IsNullOrEmpty(text))

@@ -13,7 +13,7 @@ namespace WeighBusiness.BO.CreateTables
         public override void AddFields(CreateTableHelper cth)
         {
             cth.AddField(new FieldInfo { FieldName = "IsChecked", FieldType = FBType.BOOLEAN, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "CreateDateTime", FieldType = FBType.DATE, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "CreateDateTime", FieldType = FBType.TIMESTAMP, IsNotNull = true });
             cth.AddField(new FieldInfo { FieldName = "Car_ID", FieldType = FBType.INTEGER, IsNotNull = true });
             cth.AddField(new FieldInfo { FieldName = "CarNumber", FieldType = FBType.INTEGER });
             cth.AddField(new FieldInfo { FieldName = "Number", FieldType = FBType.INTEGER });
