@@ -78,6 +78,20 @@ namespace AdapterTests
             }
         }
 
+        [Theory]
+        // with no Format the parsed weight is sent, not the frame with its sign and flag characters
+        [InlineData("XK3124", 9, "\u0002400001234")]
+        [InlineData("DDI200", 8, "\u0002+0012342")]
+        public void WithoutFormatTheParsedWeightIsSent(string dataSource, int dataLength, string frame)
+        {
+            using (var adapter = new Adapter(dataSource, "WebSocket", dataLength, "02", format: ""))
+            using (var client = Connect(adapter))
+            {
+                adapter.Feed(frame);
+                Assert.Equal("12.34", NextReading(client));
+            }
+        }
+
         [Fact]
         public void DataSourceOutsideTheListIsLoggedAndNothingIsServed()
         {

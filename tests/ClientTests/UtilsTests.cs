@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using Utils.Datas;
+using Utils.Files;
+using Utils.Path;
 using Xunit;
 
 namespace ClientTests
@@ -32,6 +35,46 @@ namespace ClientTests
             Assert.Equal((short)7, full[2].GetShortNum());
             Assert.Equal(12L, DataTypeUtil.GetLongNum(full[0]));
             Assert.Throws<FormatException>(() => "x".GetIntNum());
+        }
+
+        [Fact]
+        public void ExcelReadStartsAtFirstRowAndLeavesOutTheEndRows()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Weight");
+            table.Rows.Add("牛腱", "12.5");
+            table.Rows.Add("牛腩", "3");
+            table.Rows.Add("合计", "15.5");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            ExcelHelper.ExportExcel(table, "产出", file);
+
+            // row 0 is the header text, row 1 the column names, and the last row a footer
+            var read = ExcelHelper.ReadExcel(file, firstRow: 1, invalidEndRowNumber: 1).Tables[0];
+            Assert.Equal(2, read.Rows.Count);
+            Assert.Equal("Weight", read.Columns[1].ColumnName);
+            Assert.Equal("牛腩", read.Rows[1]["Name"]);
+        }
+
+        [Fact]
+        public void FilesAreFoundBesideTheProgramAndReadWhileOpenElsewhere()
+        {
+            string cwd = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = Path.GetTempPath();
+                Assert.True(File.Exists(Path.Combine(PathUtil.GetApplicationPath(), "Utils.dll")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<?xml version=\"1.0\"?><Configs><!-- 系统 --><Item Name=\"A\" DisplayName=\"甲\" WebRoot=\"/a\" /></Configs>");
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Contains("WebRoot", ReadWriteFile.ReadFile(file));
+            Assert.Equal("/a", XmlConfig.GetAllSystemConfigs(file)["A"].Value);
         }
 
         [Fact]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using WeighBusiness.BL;
 using WeighBusiness.BO;
+using WeighBusiness.BO.CreateTables;
+using WeighBusiness.Utils;
 using WeighBusiness.Utils.SqlUtils;
 using Xunit;
 
@@ -132,6 +134,32 @@ namespace ClientTests
             Assert.Single(ProductPlanBL.GetButcherDetails(today, today, TeamId));
             ProductPlanBL.UpdateButhcerDetailFinish(DetailId);
             Assert.Empty(ProductPlanBL.GetButcherDetails(today, today, TeamId));
+        }
+
+        [Fact]
+        public void StoredValuesReadBackAsTheyWereSaved()
+        {
+            var settings = new SettingData { RecentUserID = 2, RecentUserName = "张三", Setting = new Dictionary<string, string> { { "1", "Server=a;Key=b" } } };
+            Assert.Equal("Server=a;Key=b", settings.ToSetting().ToSettingData().Setting["1"]);
+
+            Assert.True(UserBL.Save(new User { ERP_User_Name = "1001", ERP_User_Password = "p", ERP_User_ID = 5, UrlPath = "u", IsAdmin = true }));
+            Assert.True(Assert.Single(LocalQueryUtil.GetAllLocalUsers()).IsAdmin);
+
+            string error;
+            Assert.True(new CreateLittleCarTable("LittleCar").Create(out error), error);
+            Assert.True(SqlHelperEx.DoExecuteNonQuery("insert into LittleCar(ERP_ID, Name, RowVersion) values(1, '小车', 1)"));
+            Assert.Null(LittleCarBL.GetWeight("小车"));
+        }
+
+        [Fact]
+        public void BatchInfoWithoutRoutingIsDeleted()
+        {
+            string error;
+            Assert.True(new CreateBatchNumberInfoTable("BatchNumInfo").Create(out error), error);
+            var info = new BatchNumberInfo { BatchNumber_ID = 1, ProductShift_ID = 2, ProductLink = "3" };
+            Assert.True(BatchNumberInfoBL.Insert(info));
+            Assert.True(BatchNumberInfoBL.Delete(info));
+            Assert.Equal(0, SqlHelperEx.DoQuery("select ID from BatchNumInfo").Rows.Count);
         }
     }
 }
