@@ -48,12 +48,8 @@ namespace WeighBusiness.BL
             var s = Load(false);
             s.RecentUserID = recentUserID;
             s.RecentUserName = recentUserName;
-            var tempSetting = SettingDataEx.ToSetting(s);
-            // With no settings row yet there is no ID to update, so the row is added.
-            if (tempSetting.ID == 0)
-                Insert(tempSetting);
-            else
-                Update(tempSetting, false);
+            // Save adds the settings row when there is none yet, so there is an ID to update.
+            Save(s, false);
         }
 
 
