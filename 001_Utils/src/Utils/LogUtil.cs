@@ -28,9 +28,9 @@ namespace Utils
             }
         }
 
-        public static void LogError(string messagage)
+        public static void LogError(string message)
         {
-            LogUtil.LogLine(messagage, "error", true, true);
+            LogUtil.LogLine(message, "error", true, true);
         }
         public static void LogError(Exception ex)
         {

@@ -14,20 +14,20 @@ namespace Utils.Attributes
         private string _ThisTableJoinProperty;
         private Type _OtherTableType;
         private string _OtherTableJoinProperty;
-        private string _NeedPropert;
+        private string _NeedProperty;
         /// <summary>
         /// 标记某一列是别的某一表的引用
         /// </summary>
         /// <param name="thisTableJoinProperty">两表关联属性：这张表</param>
         /// <param name="otherTableType">两表关联属性：那张表</param>
-        /// <param name="needPropert">relatedTable中需要返回的值</param>
-        public DataReferenceAttribute(string thisTableJoinProperty, Type otherTableType,  string needPropert)
+        /// <param name="needProperty">relatedTable中需要返回的值</param>
+        public DataReferenceAttribute(string thisTableJoinProperty, Type otherTableType,  string needProperty)
         {
             _ThisTableJoinProperty = thisTableJoinProperty;
             _OtherTableType =otherTableType;
             // Without an explicit join property, the other table is matched on its ID column.
             _OtherTableJoinProperty = "ID";
-            _NeedPropert = needPropert;
+            _NeedProperty = needProperty;
         }
         /// <summary>
         /// 标记某一列是别的某一表的引用
@@ -35,9 +35,9 @@ namespace Utils.Attributes
         /// <param name="thisTableJoinProperty">两表关联属性：这张表</param>
         /// <param name="otherTableType">两表关联属性：那张表</param>
         /// <param name="otherTableJoinProperty">两表关联属性：那张表</param>
-        /// <param name="needPropert">otherTable中需要返回的值</param>
-        public DataReferenceAttribute(string thisTableJoinProperty, Type otherTableType,  string otherTableJoinProperty,string needPropert)
-            :this( thisTableJoinProperty,otherTableType,needPropert)
+        /// <param name="needProperty">otherTable中需要返回的值</param>
+        public DataReferenceAttribute(string thisTableJoinProperty, Type otherTableType,  string otherTableJoinProperty,string needProperty)
+            :this( thisTableJoinProperty,otherTableType,needProperty)
         {
             _OtherTableJoinProperty = otherTableJoinProperty;
         }
@@ -59,7 +59,7 @@ namespace Utils.Attributes
             // text and only the join value is a parameter.
             string tableName= _OtherTableType.Name;
             string sql = "select {0} from {1} where {2} = @value";
-            sql = string.Format(sql, _NeedPropert,tableName, _OtherTableJoinProperty);
+            sql = string.Format(sql, _NeedProperty,tableName, _OtherTableJoinProperty);
             SqlDataAdapter sda = new SqlDataAdapter(sql,connectionStr);
             sda.SelectCommand.Parameters.AddWithValue("@value", thisTablePropertyValue);
             DataSet ds = new DataSet();

@@ -10,7 +10,7 @@ namespace Utils.Datas
         /// <param name="maxCountPerPage">maxCountPerPage参数不允许为0</param>
         public static int GetTotalPageCount(long count, long maxCountPerPage)
         {
-            if (!(maxCountPerPage != 0)) throw new System.ApplicationException("maxCountPerPage参数不允许为0");
+            if (maxCountPerPage == 0) throw new ApplicationException("maxCountPerPage参数不允许为0");
             int totalPage = (int)(count / maxCountPerPage);
             if (count % maxCountPerPage > 0)
                 totalPage = totalPage + 1;

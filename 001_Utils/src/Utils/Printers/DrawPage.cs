@@ -143,11 +143,11 @@ namespace Utils.Printers
         /// <param name="values"></param>
         public void AddRow(params string[] values)
         {
-            if (!(values != null && values.Count() != 0)) throw new ApplicationException("AddRow(params string[] values)方法应该至少有一个参数");
-            if (!(_ColumnNames != null && _ColumnNames.Count() != 0)) throw new ApplicationException("请先调用AddColumnNames方法添加列名");
+            if (values == null || values.Count() == 0) throw new ApplicationException("AddRow(params string[] values)方法应该至少有一个参数");
+            if (_ColumnNames == null || _ColumnNames.Count() == 0) throw new ApplicationException("请先调用AddColumnNames方法添加列名");
             Dictionary<string, string> row = new Dictionary<string, string>();
             for (int i = 0; i < _ColumnNames.Length; i++)
-                if (!(values.Length <= i)) row.Add(_ColumnNames.ElementAt(i), values.ElementAt(i));
+                if (i < values.Length) row.Add(_ColumnNames.ElementAt(i), values.ElementAt(i));
             _DetailRows.Add(row);
         }
         /// <summary>
@@ -155,7 +155,7 @@ namespace Utils.Printers
         /// </summary>
         public void AddRow(Dictionary<string, string> values)
         {
-            if (!(values != null && values.Count != 0)) throw new ApplicationException("AddRow(Dictionary<string, string> values)方法添加的列至少应该有一列");
+            if (values == null || values.Count == 0) throw new ApplicationException("AddRow(Dictionary<string, string> values)方法添加的列至少应该有一列");
             _DetailRows.Add(values);
         }
         /// <summary>
@@ -244,7 +244,7 @@ namespace Utils.Printers
                 startXs.Add(marginLeft);
                 columnWidthsAll.Add(width);
             }
-            if (!(columnWidths.Length >= columnCount))
+            if (columnWidths.Length < columnCount)
             {
                 double width = PrinterUtil.GetWidth(_DefaultWidth_CharCount, FontSize, TypeFace);
                 for (int i = 0; i < columnCount - columnWidths.Length; i++)
@@ -335,7 +335,7 @@ namespace Utils.Printers
                     d += tempD;
                 else throw new ApplicationException("计算合计数据出错");
             }
-            return Utils.Datas.NumToStringUtil.GetPointAtMost(d, 2);
+            return NumToStringUtil.GetPointAtMost(d, 2);
         }
         private List<string> PrepareRow(Dictionary<string, string> row, string[] columnNames)
         {
