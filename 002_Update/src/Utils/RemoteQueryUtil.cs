@@ -19,7 +19,7 @@ namespace Update.Utils
         {
             LoginUtil.CheckLogin();
             List<ClientCar> carList = new List<ClientCar>();
-            List<long> exsitIDList = new List<long>();
+            List<long> existIDList = new List<long>();
 
             WeighTerminalClient client = new WeighTerminalClient();
             
@@ -31,12 +31,12 @@ namespace Update.Utils
                 ClientCar[] carArray = client.GetCarList(Config.Ticket, i);
                 foreach (ClientCar car in carArray)
                 {
-                    if (exsitIDList.Contains(car.Car_ID))   //如果已经找到过了，直接跳过
+                    if (existIDList.Contains(car.Car_ID))   //如果已经找到过了，直接跳过
                     {
                         continue;
                     }
                     carList.Add(car);
-                    exsitIDList.Add(car.Car_ID);
+                    existIDList.Add(car.Car_ID);
                 }
             }
             
@@ -52,7 +52,7 @@ namespace Update.Utils
         {
             LoginUtil.CheckLogin();
             List<ClientAccountingUnit> accountingUnitList = new List<ClientAccountingUnit>();
-            List<long> exsitIDList = new List<long>();
+            List<long> existIDList = new List<long>();
 
             WeighTerminalClient client = new WeighTerminalClient();
 
@@ -64,12 +64,12 @@ namespace Update.Utils
                 ClientAccountingUnit[] accountingUnitArray = client.GetAccountingUnitList(Config.Ticket, i);
                 foreach (ClientAccountingUnit unit in accountingUnitArray)
                 {
-                    if (exsitIDList.Contains(unit.AccountingUnit_ID))   //如果已经找到过了，直接跳过
+                    if (existIDList.Contains(unit.AccountingUnit_ID))   //如果已经找到过了，直接跳过
                     {
                         continue;
                     }
                     accountingUnitList.Add(unit);
-                    exsitIDList.Add(unit.AccountingUnit_ID);
+                    existIDList.Add(unit.AccountingUnit_ID);
                 }
             }
 
