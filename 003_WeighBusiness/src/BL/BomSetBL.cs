@@ -166,7 +166,7 @@ namespace WeighBusiness.BL
         {
 
             
-            var list2 = new List<BomSetData>();
+            var result = new List<BomSetData>();
             // Cleared before the empty check, so leftovers from an earlier call never leak into
             // this one.
             resultList.Clear();
@@ -183,11 +183,11 @@ namespace WeighBusiness.BL
                 var temp = resultList.Where(x => x.Goods_ID == Goods_IDs[i]);
                 if(temp != null && temp.Count() > 0)
                 {
-                    list2.Add(temp.FirstOrDefault());
+                    result.Add(temp.FirstOrDefault());
                 }
             }
             
-            return list2;
+            return result;
             
         }
         /// <summary>
@@ -387,15 +387,15 @@ namespace WeighBusiness.BL
             {
                 var bomset = new BomSetData();
                 bomset.Goods_ID = int.Parse(row[0].ToString());
-                var num = row[1].ToString();
-                if(!string.IsNullOrEmpty(num))
+                var detailNumber = row[1].ToString();
+                if(!string.IsNullOrEmpty(detailNumber))
                 {
-                    bomset.DetailNumber = decimal.Parse(num);
+                    bomset.DetailNumber = decimal.Parse(detailNumber);
                 }
-                var num2 = row[2].ToString();
-                if(!string.IsNullOrEmpty(num2))
+                var number = row[2].ToString();
+                if(!string.IsNullOrEmpty(number))
                 {
-                    bomset.Number = decimal.Parse(num2);
+                    bomset.Number = decimal.Parse(number);
                 }
                 var style = row[3].ToString();
                 if(!string.IsNullOrEmpty(style))

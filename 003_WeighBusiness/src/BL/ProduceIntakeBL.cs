@@ -30,7 +30,7 @@ namespace WeighBusiness.BL
                 intake.Employee_ID.ToString(),intake.CreateTime.ToString(),intake.BatchNumber_ID.ToString(),
                 intake.ProductLink,intake.Routing_ID.ToString(),intake.ProductShift_ID.ToString(),
                 intake.Domain_ID.ToString(),intake.IsSend?"1":"0",
-                DataTypeUtil.ToStringNullIfNull(intake.OutGoods_ID == null ? (decimal?)null : (decimal)intake.OutGoods_ID.GetValueOrDefault()),
+                DataTypeUtil.ToStringNullIfNull(intake.OutGoods_ID),
                 DataTypeUtil.ToStringNullIfNull(intake.OutGoodsNum),
                 intake.InputType.ToString()
                                };
@@ -94,7 +94,7 @@ namespace WeighBusiness.BL
             // InsertDetailsSqls.
             string[] value = new string[5];
             value[0] = produceIntake_ID.ToString();
-            value[1] = DataTypeUtil.ToStringNullIfNull(detail.Goods_ID == null ? (decimal?)null : (decimal)detail.Goods_ID.GetValueOrDefault());
+            value[1] = DataTypeUtil.ToStringNullIfNull(detail.Goods_ID);
             value[2] = DataTypeUtil.ToStringNullIfNull(detail.Number);
             value[3] = DataTypeUtil.ToStringNullIfNull(detail.Times);
             value[4] = DataTypeUtil.ToStringNullIfNull(detail.ProductDate);

@@ -104,7 +104,7 @@ namespace WeighBusiness.BL
             // The order must match the three column names in InsertDetailsSqls.
             string[] value = new string[3];
             value[0] = produceOutput_ID.ToString();
-            value[1] = DataTypeUtil.ToStringNullIfNull(detail.Goods_ID == null ? (decimal?)null : (decimal)detail.Goods_ID.GetValueOrDefault());
+            value[1] = DataTypeUtil.ToStringNullIfNull(detail.Goods_ID);
             value[2] = DataTypeUtil.ToStringNullIfNull(detail.MainNumber);
             return value;
         }

@@ -332,7 +332,7 @@ namespace WeighBusiness.BL
                 data.CatalogDetail_ID = int.Parse(dr[1].ToString());
                 data.Goods_Name = dr[2].ToString();
                 data.Goods_ID = int.Parse(dr[3].ToString());                
-                data.IsSelected = DataTypeUtil.GetLongNum(dr[4]) == 0 ? false : true;
+                data.IsSelected = DataTypeUtil.GetLongNum(dr[4]) != 0;
                 data.UnitConvertDirection = DataTypeUtil.ToStringEmptyIfNull(dr[5]);
                 data.MainUnitRatio = DataTypeUtil.GetDecimalNullNum(dr[6]);
                 data.SecondUnitRatio = DataTypeUtil.GetDecimalNullNum(dr[7]);

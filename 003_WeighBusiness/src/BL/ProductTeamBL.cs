@@ -148,7 +148,7 @@ namespace WeighBusiness.BL
             string url = "/MainSystem/B3_SolneRex/Rpcs/B3CowButcherManageRpc/GetProductTeamRowVersion";
 
             // Without a Domain_ID setting the sync does nothing.
-            if (!(domainID == null || string.IsNullOrEmpty(domainID)))
+            if (!string.IsNullOrEmpty(domainID))
             {
                 // Each server tuple holds the team ID, row version, name, produce type and
                 // employee ID, in the order they are read when building teams below.

@@ -63,9 +63,9 @@ namespace SerialPortWebSocketAdapter
             /// Static, so the delay state is shared by every receiver, including both scales'
             /// instances.
             /// </summary>
-            private static bool _isDelying;
+            private static bool _isDelaying;
             private static bool _waitingZero;
-            private static DateTime? _startDelyTime;
+            private static DateTime? _startDelayTime;
 
             private void RestartReceive(bool enableReceiveData)
             {
@@ -73,7 +73,7 @@ namespace SerialPortWebSocketAdapter
                 _enableReceiveData = enableReceiveData;
             }
 
-            public void Append(byte data, _Config config,ReadParamEventHandler even)
+            public void Append(byte data, _Config config,ReadParamEventHandler handler)
             {
                 // Serializes byte handling per receiver, so the buffer and the frame flag change
                 // together.
@@ -81,10 +81,10 @@ namespace SerialPortWebSocketAdapter
                 {
                     if (config.NoBeginChar)
                     {
-                        _NoBeginCharAppendData(data, config,even);
+                        _NoBeginCharAppendData(data, config,handler);
                     }
                     else {
-                        _AppendData(data, config, even);
+                        _AppendData(data, config, handler);
                     }
                 }
             }
@@ -92,7 +92,7 @@ namespace SerialPortWebSocketAdapter
             /// Frames are cut purely by byte count, so alignment rests on where reception started.
             /// Unlike the begin-byte path, this does not set lastSendTime or lastMsg.
             /// </summary>
-            private void _NoBeginCharAppendData(byte data, _Config config, ReadParamEventHandler even) {
+            private void _NoBeginCharAppendData(byte data, _Config config, ReadParamEventHandler handler) {
                 readBuffer.Add(data);
                 if (readBuffer.Count < config.DataLength)
                     return;
@@ -104,7 +104,7 @@ namespace SerialPortWebSocketAdapter
                 {
                     if (!string.IsNullOrEmpty(message))
                     {
-                        even.Invoke(message);
+                        handler.Invoke(message);
                     }
                 }
             }
@@ -112,7 +112,7 @@ namespace SerialPortWebSocketAdapter
             /// A byte equal to BeginByte restarts the frame wherever it appears, even mid-frame.
             /// The begin byte itself is not stored, so a frame is the DataLength bytes after it.
             /// </summary>
-            private void _AppendData(byte data, _Config config, ReadParamEventHandler even)
+            private void _AppendData(byte data, _Config config, ReadParamEventHandler handler)
             {
                 // 如果开始标志位，则开始新的帧
                 if (data == config.BeginByte)
@@ -139,7 +139,7 @@ namespace SerialPortWebSocketAdapter
                     {
                         if (!string.IsNullOrEmpty(message))
                         {
-                            even.Invoke(message);
+                            handler.Invoke(message);
                             // Read by ClearMsgTask to send "0" once readings stop.
                             lastSendTime = DateTime.Now;
                             lastMsg = message;
@@ -285,102 +285,98 @@ namespace SerialPortWebSocketAdapter
             {
                 var weightStr = Encoding.ASCII.GetString(buffer);
 
-                StringBuilder text = new StringBuilder();
-                char num = weightStr[0];
-                char num2 = weightStr[1];
+                StringBuilder result = new StringBuilder();
+                char signB = weightStr[1];
                 // The low 3 bits minus 2 give a range of -2 to 5. Zero or less means no decimal
                 // point is inserted. For example a value of 5 gives 3 places, so "012500" becomes
                 // "012.500", which is 12.500.
-                int num3 = (int)(num & '\u0007') - 2;
+                int pointNum = (weightStr[0] & 7) - 2;
                 // Bit 1 of byte 1 clear means positive.
-                bool flag = (int)(num2 >> 1 & '\u0001') == 0;
+                bool plus = (signB >> 1 & 1) == 0;
                 // Bit 3 of byte 1 clear means stable. This is the flag logged as 稳定 and checked by
                 // OnlySteady.
-                bool flag2 = (int)(num2 >> 3 & '\u0001') == 0;
-                var array = new char[6];
+                bool steady = (signB >> 3 & 1) == 0;
+                var dataBytes = new char[6];
                 for (int i = 0; i < 6; i++)
                 {
-                    array[i] = weightStr[i + 3];
+                    dataBytes[i] = weightStr[i + 3];
                 }
-                if (num3 > 0)
+                if (pointNum > 0)
                 {
-                    for (int i = 0; i < 6 - num3; i++)
+                    for (int i = 0; i < 6 - pointNum; i++)
                     {
-                        text.Append(array[i]);
+                        result.Append(dataBytes[i]);
                     }
-                    text.Append('.');
-                    for (int i = 0; i < num3; i++)
+                    result.Append('.');
+                    for (int i = 0; i < pointNum; i++)
                     {
-                        text.Append(array[6 - num3 + i]);
+                        result.Append(dataBytes[6 - pointNum + i]);
                     }
                 }
                 else
                 {
-                    char[] result = array;
-                    for (int i = 0; i < result.Length; i++)
+                    foreach (char c in dataBytes)
                     {
-                        char c = result[i];
-                        text.Append(c);
+                        result.Append(c);
                     }
                 }
-                string s = text.ToString().Trim();
+                string resultString = result.ToString().Trim();
                 // A leading dot gets a "0", and a trailing dot is removed.
-                if (s.IndexOf('.') == 0)
+                if (resultString.IndexOf('.') == 0)
                 {
-                    s = s.Insert(0, "0");
+                    resultString = resultString.Insert(0, "0");
                 }
-                if (s.IndexOf('.') == s.Length - 1)
+                if (resultString.IndexOf('.') == resultString.Length - 1)
                 {
-                    s = s.Replace(".", "");
+                    resultString = resultString.Replace(".", "");
                 }
-                if (!flag)
+                if (!plus)
                 {
-                    s = s.Insert(0, "-");
+                    resultString = resultString.Insert(0, "-");
                 }
 
-                decimal? result2 = null;
+                decimal? resultNumber = null;
                 if (config.DataType == "Decimal")
                 {
                     decimal output;
-                    if (decimal.TryParse(s, out output))
+                    if (decimal.TryParse(resultString, out output))
                     {
-                        result2 = output;
+                        resultNumber = output;
                     }
                 }
 
                 // 无法转换为正确的数字格式
-                if (!result2.HasValue)
+                if (!resultNumber.HasValue)
                 {
-                    LogUtil.LogError(string.Format("串口接收到的数据{0}不能转换为所期望的类型{1}", s, config.DataType));
+                    LogUtil.LogError(string.Format("串口接收到的数据{0}不能转换为所期望的类型{1}", resultString, config.DataType));
                     return string.Empty;
                 }
 
                 // Runs before the stability check, so unstable readings also start and advance the
                 // delay.
-                DelySomeTime(result2, config);
+                DelaySomeTime(resultNumber, config);
                 if (!string.IsNullOrEmpty(config.Format))
                 {
-                    weightStr = string.Format(config.Format, result2);
-                    LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", weightStr, flag2, _isDelying), "info", true, true);
+                    weightStr = string.Format(config.Format, resultNumber);
+                    LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", weightStr, steady, _isDelaying), "info", true, true);
                 }
                 else
                 {
-                    weightStr = result2.ToString();
+                    weightStr = resultNumber.ToString();
                 }
                 // OnlySteady set to 1 blanks readings whose stable bit is set.
-                bool result3 = config.OnlySteady != null && config.OnlySteady == 1 && config.OnlySteady != null && !flag2;
-                if (result3) {
+                if (config.OnlySteady == 1 && !steady) {
                     weightStr = string.Empty;
                 }
                 // Nothing is sent while a delay is running.
-                return _isDelying ? string.Empty : weightStr;
+                return _isDelaying ? string.Empty : weightStr;
             }
             /// <summary>
             /// When Delay is set, a positive reading starts a hold. Readings stay blank until Delay
             /// seconds pass, then pass through until a reading of zero or less re-arms the hold.
             /// Time is only checked when a frame arrives.
             /// </summary>
-            private static void DelySomeTime(decimal? result, _Config config) {
+            private static void DelaySomeTime(decimal? result, _Config config) {
                 if (config.Delay == null)
                     return;
                 if (_waitingZero && result <= 0) {
@@ -389,19 +385,19 @@ namespace SerialPortWebSocketAdapter
                 if (_waitingZero || result <= 0) {
                     return;
                 }
-                if (!_isDelying){
-                    _isDelying = true;
-                    _startDelyTime = DateTime.Now;
+                if (!_isDelaying){
+                    _isDelaying = true;
+                    _startDelayTime = DateTime.Now;
                 }else{
-                    TimeSpan? _time = DateTime.Now - _startDelyTime;
-                    if (_time != null){
-                        if (_time.Value.TotalSeconds >= config.Delay.Value) {
-                            _isDelying = false; 
-                            _startDelyTime = null;
+                    TimeSpan? elapsed = DateTime.Now - _startDelayTime;
+                    if (elapsed != null){
+                        if (elapsed.Value.TotalSeconds >= config.Delay.Value) {
+                            _isDelaying = false; 
+                            _startDelayTime = null;
                             _waitingZero = true;
                         }
                     }else{
-                        _isDelying = false;
+                        _isDelaying = false;
                     }
                 }
             }
@@ -447,7 +443,7 @@ namespace SerialPortWebSocketAdapter
                 var weightStr = Encoding.ASCII.GetString(buffer);
 
                 string weight;
-                short weightDotBit = (short)(weightStr[7] & 0x0F);
+                int weightDotBit = weightStr[7] & 0x0F;
 
                 weight = weightStr.Substring(1, 6).Trim();
                 // 小数点处理
@@ -512,7 +508,7 @@ namespace SerialPortWebSocketAdapter
                 return result;
             }
         }
-        public Thread thread2;
+        public Thread clearMsgThread;
         private ReadParamEventHandler OnReadParamEvent;
         public event ReadParamEventHandler ReadParam
         {
@@ -553,14 +549,14 @@ namespace SerialPortWebSocketAdapter
         public void CloseThread()
         {
             try {
-                // thread1 is static, so this stops the "a" writer whichever instance started it.
-                if (thread1 != null && thread1.IsAlive)
+                // writeAThread is static, so this stops the "a" writer whichever instance started it.
+                if (writeAThread != null && writeAThread.IsAlive)
                 {
-                    thread1.Abort();
+                    writeAThread.Abort();
                 }
-                if (thread2 != null && thread2.IsAlive)
+                if (clearMsgThread != null && clearMsgThread.IsAlive)
                 {
-                    thread2.Abort();
+                    clearMsgThread.Abort();
                 }
                 CloseSerialPort();
             }
@@ -595,7 +591,7 @@ namespace SerialPortWebSocketAdapter
                 OpenSerialPort();
             }
         }
-        public static Thread thread1;
+        public static Thread writeAThread;
         public void MyRead(ElectronicScale es = ElectronicScale.电子称1) {
             try {
                 _Main(es);
@@ -693,8 +689,8 @@ namespace SerialPortWebSocketAdapter
             ReadSerialPort();
             
             //清空消息线程
-            thread2 = new Thread(ClearMsgTask);
-            thread2.Start();
+            clearMsgThread = new Thread(ClearMsgTask);
+            clearMsgThread.Start();
 
         }
         
@@ -746,7 +742,7 @@ namespace SerialPortWebSocketAdapter
             var receiver = new ReceiverManager();
             // Runs on a thread-pool thread. Listening is polled by the close paths to wait for
             // this loop.
-            port.DataReceived += (delegate(object param0, SerialDataReceivedEventArgs param1)
+            port.DataReceived += delegate(object sender, SerialDataReceivedEventArgs e)
             {
                 if (Closing)
                     return;
@@ -767,12 +763,12 @@ namespace SerialPortWebSocketAdapter
                     }
                 }
                 Listening = false;
-            });
+            };
             // This model is polled by writing "a" every 500 ms.
             if (Config.DataSource == "ACS-30B"){
                 try {
-                    thread1 = new Thread(PortWriteA);
-                    thread1.Start();
+                    writeAThread = new Thread(PortWriteA);
+                    writeAThread.Start();
                 }
                 catch (System.Threading.ThreadAbortException ex) {
                     LogUtil.LogError("Abort:" + ex.ToString());
@@ -834,13 +830,11 @@ namespace SerialPortWebSocketAdapter
             }
         }
 
-        static SerialErrorReceivedEventHandler ov;
         private static string Reverse(string value)
         {
             var charArray = value.ToCharArray();
             Array.Reverse(charArray);
-            var result = new string(charArray);
-            return result;
+            return new string(charArray);
         }
     }
 }

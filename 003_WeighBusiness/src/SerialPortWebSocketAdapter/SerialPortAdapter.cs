@@ -148,7 +148,7 @@ namespace SerialPortWebSocketAdapter
             new System.Threading.Thread(ClearMsgTask) { IsBackground = true }.Start();
 
             // This blocks the main thread on console input; the line that is read is not used.
-            var clearKey = System.Console.ReadLine();
+            System.Console.ReadLine();
         }
 
         /// <summary>
@@ -380,7 +380,7 @@ namespace SerialPortWebSocketAdapter
             /// <summary>
             /// 是否正在暂停接受数据
             /// </summary>
-            private static bool _isDelying;
+            private static bool _isDelaying;
 
             /// <summary>
             /// 是否等待零称
@@ -390,7 +390,7 @@ namespace SerialPortWebSocketAdapter
             /// <summary>
             /// 暂停开始时间
             /// </summary>
-            private static DateTime? _startDelyTime;
+            private static DateTime? _startDelayTime;
 
             /// <summary>
             /// 重启数据接收
@@ -630,31 +630,31 @@ namespace SerialPortWebSocketAdapter
                     return string.Empty;
                 }
                 /*尝试进行延迟处理来处理数据变更后未及时稳定的情况*/
-                DelySomeTime(resultNumber);
+                DelaySomeTime(resultNumber);
                 // Without Format, the parsed number is sent as it is, and nothing is logged.
                 if (!string.IsNullOrEmpty(Config.Format))
                 {
                     message = string.Format(Config.Format, resultNumber);
-                    LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", message, steady, _isDelying));
+                    LogUtil.LogLine(string.Format("数据:{0} 稳定:{1} 延迟:{2}", message, steady, _isDelaying));
                 }
                 else
                 {
                     message = resultNumber.ToString();
                 }
                 // With OnlySteady set to 1, unsteady readings are blanked.
-                if (Config.OnlySteady == 1 && Config.OnlySteady != null && !steady)
+                if (Config.OnlySteady == 1 && !steady)
                 {
                     message = string.Empty;
                 }
                 // While a delay is active, every reading is suppressed, steady ones included.
-                return _isDelying ? string.Empty : message;
+                return _isDelaying ? string.Empty : message;
             }
 
             /// <summary>
             /// 延迟接收数据
             /// </summary>
             /// <param name="result"></param>
-            private static void DelySomeTime(decimal? result)
+            private static void DelaySomeTime(decimal? result)
             {
                 // With no Delay configured, readings are never held back.
                 if (Config.Delay == null)
@@ -673,31 +673,31 @@ namespace SerialPortWebSocketAdapter
                 {
                     return;
                 }
-                if (!_isDelying)
+                if (!_isDelaying)
                 {
                     /*首次发现数据非0时开启延时模式*/
-                    _isDelying = true;
-                    _startDelyTime = DateTime.Now;
+                    _isDelaying = true;
+                    _startDelayTime = DateTime.Now;
                 }
                 else
                 {
-                    var now = DateTime.Now - _startDelyTime;
-                    if (now != null)
+                    var elapsed = DateTime.Now - _startDelayTime;
+                    if (elapsed != null)
                     {
                         // For example, with Delay 2, readings from the first nonzero one until 2
                         // seconds later are suppressed, and the rest are shown until the weight
                         // returns to zero.
-                        if (now.Value.TotalSeconds >= Config.Delay)
+                        if (elapsed.Value.TotalSeconds >= Config.Delay)
                         {
                             /*延时时间到达,解除延时并记录事件为0,表示应该等待称量状态回零才允许非零值使用*/
-                            _isDelying = false;
-                            _startDelyTime = null;
+                            _isDelaying = false;
+                            _startDelayTime = null;
                             _waitingZero = true;
                         }
                     }
                     else
                     {
-                        _isDelying = false;
+                        _isDelaying = false;
                     }
                 }
             }
@@ -739,7 +739,7 @@ namespace SerialPortWebSocketAdapter
                 // The low nibble of the eighth character gives the number of decimal places, for
                 // example '2' gives 2. Characters 1 to 6 are the digits, and a leading '-' marks a
                 // negative weight.
-                var floatIndex = (Int16)(message[7] & 0x0F);
+                var floatIndex = message[7] & 0x0F;
                 actualWeight = message.Substring(1, 6).Trim();
                 actualWeight = InsertDot(actualWeight, floatIndex);
                 if (message[0] == '-')
