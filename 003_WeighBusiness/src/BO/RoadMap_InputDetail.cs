@@ -102,7 +102,7 @@ namespace WeighBusiness.BO
 		}
 	
 		/// <summary>
-		/// RowVersion is a string here, matching the NVARCHAR(100) column in
+		/// RowVersion is a string here, matching the Varchar(100) column in
 		/// CreateRoadMap_InputDetailTable.
 		/// </summary>
 		private string rowVersion;

@@ -151,7 +151,7 @@ namespace WeighBusiness.BO
 		}
 	
 		/// <summary>
-		/// RowVersion is a string here, matching its NVARCHAR(100) column.
+		/// RowVersion is a string here, matching its Varchar(100) column.
 		/// </summary>
 		private string rowVersion;
 

@@ -21,7 +21,7 @@ namespace FireBirdUtil.DataTypes
                 case FBType.Time: return "Time";
                 case FBType.Timestamp: return "Timestamp";
                 case FBType.Varchar: return "Varchar";
-                case FBType.FInt64: return "BigInt";
+                case FBType.BigInt: return "BigInt";
                 default: throw new ApplicationException("未处理的类型");
             }
         }

@@ -13,8 +13,8 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "AccountingUnit_ID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "AccountingUnit_Name", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "AccountingUnit_ID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "AccountingUnit_Name", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
             base.AddFields(cth);
         }
     }

@@ -76,7 +76,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "ID",
-                FieldType = FBType.Int32,
+                FieldType = FBType.Integer,
                 IsKey = true,
                 IsAutoIncrease = true,
                 IsNotNull = true

@@ -20,19 +20,19 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BatchNumber_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Routing_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             // ProductLink is a small integer here, while the intake and output headers store it as
@@ -40,13 +40,13 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductLink",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "OutGoods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             // DECIMAL(18,6) keeps six places after the point and at most 12 before it, e.g. 1234.5
@@ -54,7 +54,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "OutGoodsNum",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false
             });

@@ -18,19 +18,19 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_Detail_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
 

@@ -18,13 +18,13 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_Detail_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // Number, UnitPrecent and FixedNumber all use (18, 6): up to 12 integer digits and six
@@ -32,29 +32,29 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Number",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "InputStyle",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "UnitPrecent",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "FixedNumber",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             // Any fields the base adds follow FixedNumber.

@@ -18,25 +18,25 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BomSet_Date",
-                FieldType = FBType.TypeDateTime
+                FieldType = FBType.Timestamp
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Number",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             // RowVersion is SMALLINT, so it is bounded by -32768 to 32767.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             base.AddFields(cth);
         }

@@ -20,44 +20,44 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductPlan_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "DetailID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // Every text column in this table is VARCHAR(100), so longer values do not fit.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_Code",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_Spec",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_MainUnit",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // PlanNumber is DECIMAL(18, 6), with up to 12 integer digits and six decimals, e.g.
@@ -65,27 +65,27 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "PlanNumber",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             // IsFinish is required, so every insert must supply a value for it.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "IsFinish",
-                FieldType = FBType.TypeBoolean,
+                FieldType = FBType.Boolean,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Department_Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
 
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Remark",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
 

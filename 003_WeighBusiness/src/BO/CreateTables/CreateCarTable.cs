@@ -12,8 +12,8 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "Car_Number", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "Car_Weight", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Car_Number", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Car_Weight", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
             base.AddFields(cth);
         }
     }

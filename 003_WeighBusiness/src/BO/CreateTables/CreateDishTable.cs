@@ -19,25 +19,25 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ERP_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             // DECIMAL(18, 6) keeps six decimals, so a weight of 0.35 is held as 0.350000.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Weight",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             
 

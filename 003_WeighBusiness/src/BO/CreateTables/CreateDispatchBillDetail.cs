@@ -19,26 +19,26 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull=false
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Detail_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "BatchNumber_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull=false
             });
             // RowVersion is required here, so every insert must supply it.
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
 

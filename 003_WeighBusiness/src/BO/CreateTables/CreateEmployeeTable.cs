@@ -13,13 +13,13 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "WpfUser_ID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "Employee_Code", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "WpfUser_Name", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "Department_ID", FieldType = FBType.INTEGER, IsNotNull = false });
-            cth.AddField(new FieldInfo { FieldName = "Employee_ID", FieldType = FBType.INTEGER, IsNotNull = false });
-            cth.AddField(new FieldInfo { FieldName = "IsAdmin", FieldType = FBType.INTEGER, IsNotNull = false });
-            cth.AddField(new FieldInfo { FieldName = "RowVersion", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = false });
+            cth.AddField(new FieldInfo { FieldName = "WpfUser_ID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Employee_Code", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "WpfUser_Name", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Department_ID", FieldType = FBType.Integer, IsNotNull = false });
+            cth.AddField(new FieldInfo { FieldName = "Employee_ID", FieldType = FBType.Integer, IsNotNull = false });
+            cth.AddField(new FieldInfo { FieldName = "IsAdmin", FieldType = FBType.Integer, IsNotNull = false });
+            cth.AddField(new FieldInfo { FieldName = "RowVersion", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = false });
             base.AddFields(cth);
         }
     }

@@ -15,7 +15,7 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "RowVersion", FieldType = FBType.INTEGER, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "RowVersion", FieldType = FBType.Integer, IsNotNull = true });
             base.AddFields(cth);
         }
     }

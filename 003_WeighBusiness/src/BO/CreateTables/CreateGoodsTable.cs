@@ -19,17 +19,17 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt
+                FieldType = FBType.Integer
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "AllowDisplay",
-                FieldType = FBType.TypeBoolean
+                FieldType = FBType.Boolean
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
 
             // Any fields the base adds follow RowVersion.

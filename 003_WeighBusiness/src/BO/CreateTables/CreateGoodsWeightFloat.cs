@@ -16,14 +16,14 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "GoodsWeightFloat_ID",
-                FieldType = FBType.TypeSmallInt, 
+                FieldType = FBType.Integer, 
                 IsNotNull =true
             });
 
             cth.AddField(new FieldInfo
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             base.AddFields(cth);
         }

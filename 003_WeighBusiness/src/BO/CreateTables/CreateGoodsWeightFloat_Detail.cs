@@ -21,21 +21,21 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "GoodsWeightFloat_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
 
             cth.AddField(new FieldInfo
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
 
             cth.AddField(new FieldInfo
             {
                 FieldName = "DetailID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
 
@@ -44,7 +44,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "StandardWeight",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false,
             });
@@ -52,7 +52,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "UpWeight",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false,
             });

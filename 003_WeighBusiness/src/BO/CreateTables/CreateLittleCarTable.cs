@@ -19,12 +19,12 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ERP_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             // Weight is DECIMAL(18, 6), with six places after the point, e.g. 12.4 is held as
@@ -32,13 +32,13 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Weight",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
 
             // Any fields the base adds follow RowVersion.

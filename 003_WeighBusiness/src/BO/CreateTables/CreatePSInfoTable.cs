@@ -19,45 +19,45 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.TypeSmallInt
+                FieldType = FBType.Integer
             });
             // TareSet is a single VARCHAR(100), so the whole set must fit in 100 characters. The
             // same holds for BillSet and WindowSet.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo
             {
                 FieldName="TareSet",
-                FieldType= FBType.TypeVarChar,
+                FieldType= FBType.Varchar,
                 FieldTypeParams="(100)"
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName="Store_ID",
-                FieldType= FBType.TypeSmallInt
+                FieldType= FBType.Integer
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt
+                FieldType = FBType.Integer
             });
             //打印票据集合
             cth.AddField(new FieldInfo()
             {
                 FieldName="BillSet",
-                FieldType= FBType.TypeVarChar,
+                FieldType= FBType.Varchar,
                 FieldTypeParams="(100)"
             });
             //打印窗口集合
             cth.AddField(new FieldInfo()
             {
                 FieldName="WindowSet",
-                FieldType= FBType.TypeVarChar,
+                FieldType= FBType.Varchar,
                 FieldTypeParams="(100)"
             });
             //打印的物品库存对应
             cth.AddField(new FieldInfo()
             {
                 FieldName="GoodsInStore_ID",
-                FieldType=FBType.TypeSmallInt
+                FieldType=FBType.Integer
             });
           
             // Any fields the base adds follow GoodsInStore_ID.

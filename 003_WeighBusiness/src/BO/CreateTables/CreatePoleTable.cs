@@ -19,25 +19,25 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ERP_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             // Weight keeps six decimals and up to 12 integer digits, so 3.2 is held as 3.200000.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Weight",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)"
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
             });
 
             // Any fields the base adds follow RowVersion.

@@ -19,13 +19,13 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
                 {
                     FieldName = "ProduceBatch_ID",
-                    FieldType = FBType.TypeSmallInt,
+                    FieldType = FBType.Integer,
                     IsNotNull = true
                 });
             cth.AddField(new FieldInfo()
                 {
                     FieldName = "RoadMap_ID",
-                    FieldType = FBType.TypeSmallInt,
+                    FieldType = FBType.Integer,
                     IsNotNull = true
                 });
             base.AddFields(cth);

@@ -19,27 +19,27 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProduceIntake_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             // Number and Times both use DECIMAL(18, 6), e.g. 2 times is held as 2.000000.
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Number",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)",
                 IsNotNull = false
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Times",
-                FieldType =FBType.TypeDecimal,
+                FieldType =FBType.Decimal,
                 FieldTypeParams = "(18, 6)",
                 IsNotNull=false
             });
@@ -47,7 +47,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductDate",
-                FieldType = FBType.TypeDateTime,
+                FieldType = FBType.Timestamp,
                 IsNotNull = false
             });
 

@@ -21,31 +21,31 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "AccountingUnit_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Department_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Employee_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "CreateTime",
-                FieldType = FBType.TypeDateTime,
+                FieldType = FBType.Timestamp,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "BatchNumber_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // ProductLink is text of up to 100 characters here, while the batch number info table
@@ -53,34 +53,34 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductLink",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "Routing_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FireBirdUtil.DataTypes.FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             //厂区ID
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Domain_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // IsSend is required, so new rows must state it explicitly.
             cth.AddField(new FieldInfo()
             {
                 FieldName = "IsSend",
-                FieldType = FBType.TypeBoolean,
+                FieldType = FBType.Boolean,
                 IsNotNull = true
             });
             // OutGoods_ID and OutGoodsNum are the only optional columns, and the output header has
@@ -88,14 +88,14 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "OutGoods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             // DECIMAL(18, 6) keeps six decimals, e.g. 12.5 is held as 12.500000.
             cth.AddField(new FieldInfo()
             {
                 FieldName = "OutGoodsNum",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18, 6)",
                 IsNotNull = false
             });

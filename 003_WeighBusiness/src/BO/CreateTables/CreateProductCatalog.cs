@@ -19,19 +19,19 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductCatalog_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType =FBType.TypeSmallInt,
+                FieldType =FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true
             });

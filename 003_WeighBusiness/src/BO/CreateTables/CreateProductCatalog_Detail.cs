@@ -19,33 +19,33 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductCatalog_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "CatalogDetail_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Name",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.TypeSmallInt,
+                FieldType = FBType.Integer,
                 IsNotNull = true
             });
             // UnitConvertDirection is stored as text of up to 100 characters, not as a number.
             cth.AddField(new FieldInfo()
             {
                 FieldName = "UnitConvertDirection",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });
@@ -54,21 +54,21 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "MainUnitRatio",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "SecondUnitRatio",
-                FieldType = FBType.TypeDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Spec",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });

@@ -22,19 +22,19 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "WpfUser_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "ProductShift_Name",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true,
             });

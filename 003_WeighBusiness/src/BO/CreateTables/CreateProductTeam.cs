@@ -19,30 +19,30 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductTeam_ID",
-                FieldType = FBType.TypeSmallInt
+                FieldType = FBType.Integer
             });          
             cth.AddField(new FieldInfo()
             {
                 FieldName="Name",
-                FieldType= FBType.TypeVarChar,
+                FieldType= FBType.Varchar,
                 FieldTypeParams="(100)"
             });
             // ProduceType is text of up to 100 characters.
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProduceType",
-                FieldType = FBType.TypeVarChar,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)"
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName="Employee_ID",
-                FieldType= FBType.TypeSmallInt
+                FieldType= FBType.Integer
             });
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.TypeSmallInt
+                FieldType = FBType.Integer
             });
             // Any fields the base adds follow RowVersion.
             base.AddFields(cth);

@@ -22,21 +22,21 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Detail_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Name",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull=true
             });
@@ -44,7 +44,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Code",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull=true
             });
@@ -52,7 +52,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName="RoadMap_ID",
-                FieldType=FBType.INTEGER,
+                FieldType=FBType.Integer,
                 IsNotNull=false
             });
             
@@ -60,7 +60,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });
@@ -68,21 +68,21 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Routing_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=false
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=false
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RoadMap_Name",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });

@@ -22,14 +22,14 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Detail_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=true
             });
 
@@ -38,7 +38,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Name",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull=true
             });
@@ -46,7 +46,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Goods_Code",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull=true
             });
@@ -54,7 +54,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RoadMap_Name",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });
@@ -62,14 +62,14 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductShift_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
 
             cth.AddField(new FieldInfo()
             {
                 FieldName = "ProductShift_Name",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });
@@ -77,14 +77,14 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RoadMap_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull = false
             });
             
             cth.AddField(new FieldInfo()
             {
                 FieldName = "RowVersion",
-                FieldType = FBType.NVARCHAR,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false
             });
@@ -92,7 +92,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo()
             {
                 FieldName = "Routing_ID",
-                FieldType = FBType.INTEGER,
+                FieldType = FBType.Integer,
                 IsNotNull=false
             });
             // Called last, so the base class columns come after the ones added here.

@@ -14,8 +14,8 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "A", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "B", FieldType = FBType.NVARCHAR, FieldTypeParams = "(8000)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "A", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "B", FieldType = FBType.Varchar, FieldTypeParams = "(8000)", IsNotNull = true });
             base.AddFields(cth);
 
             string[] fields = { "A", "B" };

@@ -12,10 +12,10 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "BillTypeID", FieldType = FBType.SMALLINT, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "TerminalBillID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "RemoteBillID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "SynchronousMessage", FieldType = FBType.NVARCHAR, FieldTypeParams = "(2000)"});
+            cth.AddField(new FieldInfo { FieldName = "BillTypeID", FieldType = FBType.SmallInt, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "TerminalBillID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "RemoteBillID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "SynchronousMessage", FieldType = FBType.Varchar, FieldTypeParams = "(2000)"});
 
             base.AddFields(cth);
         }

@@ -22,7 +22,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "ProductBatch",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true,
             });
@@ -30,7 +30,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "LegType",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = true,
             });
@@ -39,7 +39,7 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "State",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
 

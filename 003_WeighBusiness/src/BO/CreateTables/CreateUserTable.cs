@@ -13,12 +13,12 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "ERP_User_Name", FieldType = FBType.NVARCHAR, FieldTypeParams = "(10)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "ERP_User_Password", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "ERP_User_ID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "IsDomainManager", FieldType = FBType.BOOLEAN, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "UrlPath", FieldType = FBType.NVARCHAR, FieldTypeParams = "(100)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "IsAdmin", FieldType = FBType.BOOLEAN, IsNotNull = false});
+            cth.AddField(new FieldInfo { FieldName = "ERP_User_Name", FieldType = FBType.Varchar, FieldTypeParams = "(10)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "ERP_User_Password", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "ERP_User_ID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "IsDomainManager", FieldType = FBType.Boolean, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "UrlPath", FieldType = FBType.Varchar, FieldTypeParams = "(100)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "IsAdmin", FieldType = FBType.Boolean, IsNotNull = false});
 
             base.AddFields(cth);
         }

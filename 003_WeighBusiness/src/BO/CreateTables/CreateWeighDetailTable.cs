@@ -13,9 +13,9 @@ namespace WeighBusiness.BO.CreateTables
 
         public override void AddFields(CreateTableHelper cth)
         {
-            cth.AddField(new FieldInfo { FieldName = "Local_Weigh_ID", FieldType = FBType.INTEGER, IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "Weight", FieldType = FBType.DECIMAL, FieldTypeParams = "(18, 6)", IsNotNull = true });
-            cth.AddField(new FieldInfo { FieldName = "WeighTime", FieldType = FBType.TIMESTAMP, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Local_Weigh_ID", FieldType = FBType.Integer, IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "Weight", FieldType = FBType.Decimal, FieldTypeParams = "(18, 6)", IsNotNull = true });
+            cth.AddField(new FieldInfo { FieldName = "WeighTime", FieldType = FBType.Timestamp, IsNotNull = true });
             base.AddFields(cth);
         }
     }

@@ -24,28 +24,28 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "Weight",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = true,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "SubWeight",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "NetWeight",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "SecondNum",
-                FieldType = FBType.FDecimal,
+                FieldType = FBType.Decimal,
                 FieldTypeParams = "(18,6)",
                 IsNotNull = false,
             });
@@ -53,13 +53,13 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "CreateTime",
-                FieldType = FBType.FDateTime,
+                FieldType = FBType.Timestamp,
                 IsNotNull = true,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "Goods_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = true,
             });
             // Goods_Name, Goods_Spec and ProductBatch hold at most 100 characters; Firebird
@@ -67,40 +67,40 @@ namespace WeighBusiness.BO.CreateTables
             cth.AddField(new FieldInfo
             {
                 FieldName = "Goods_Name",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "Goods_Spec",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "ProductBatch",
-                FieldType = FBType.FString,
+                FieldType = FBType.Varchar,
                 FieldTypeParams = "(100)",
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "IsSend",
-                FieldType = FBType.FBool,
+                FieldType = FBType.Boolean,
                 IsNotNull = true,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "Output_ID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = false,
             });
             cth.AddField(new FieldInfo
             {
                 FieldName = "ButcDetailID",
-                FieldType = FBType.FInt64,
+                FieldType = FBType.BigInt,
                 IsNotNull = false,
             });
             // Base fields are added after these.
