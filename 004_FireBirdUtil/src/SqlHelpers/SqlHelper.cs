@@ -79,9 +79,9 @@ namespace FireBirdUtil.SqlHelpers
 
         public long GetCurrentID(string tableName)
         {
-            return Query<long>("SELECT GEN_ID(" + SqlUtil.GetGeneratorName(tableName) + ", 0) FROM RDB$DATABASE;", (idStr) =>
+            return Query<long>("SELECT GEN_ID(" + SqlUtil.GetGeneratorName(tableName) + ", 0) FROM RDB$DATABASE;", (id) =>
             {
-                return (long)idStr;
+                return (long)id;
             });
         }
         public DataTable Query(string sql)
