@@ -21,26 +21,22 @@ namespace CowOutputClient
                 PropertyChanged(this, new PropertyChangedEventArgs(prop));
         }
 
-        #region CanMaxinize
-        /// <summary>
-        /// The registered name keeps this exact spelling, so XAML and bindings must use
-        /// "CanMaxinize".
-        /// </summary>
-        public static readonly DependencyProperty CanMaxinizeProperty =
-            DependencyProperty.Register("CanMaxinize", typeof(bool), typeof(CaptionBarButton), new FrameworkPropertyMetadata(true, new PropertyChangedCallback(OnCanMaxinizePropertyChanged)));
+        #region CanMaximize
+        public static readonly DependencyProperty CanMaximizeProperty =
+            DependencyProperty.Register("CanMaximize", typeof(bool), typeof(CaptionBarButton), new FrameworkPropertyMetadata(true, new PropertyChangedCallback(OnCanMaximizePropertyChanged)));
 
-        public bool CanMaxinize
+        public bool CanMaximize
         {
-            get { return (bool)GetValue(CanMaxinizeProperty); }
-            set { SetValue(CanMaxinizeProperty, value); }
+            get { return (bool)GetValue(CanMaximizeProperty); }
+            set { SetValue(CanMaximizeProperty, value); }
         }
-        private static void OnCanMaxinizePropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        private static void OnCanMaximizePropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
             CaptionBarButton captionBtn = obj as CaptionBarButton;
-            captionBtn.btnMaximize.Visibility = captionBtn.CanMaxinize ? Visibility.Visible : Visibility.Hidden;
+            captionBtn.btnMaximize.Visibility = captionBtn.CanMaximize ? Visibility.Visible : Visibility.Hidden;
             // Buttons are 30 wide and right-aligned. When maximize is hidden, minimize moves from
             // the 60 offset into maximize's 30 slot.
-            captionBtn.btnMinimize.Margin = captionBtn.CanMaxinize ? new Thickness(0, 0, 60, 0) : new Thickness(0, 0, 30, 0);
+            captionBtn.btnMinimize.Margin = captionBtn.CanMaximize ? new Thickness(0, 0, 60, 0) : new Thickness(0, 0, 30, 0);
         }
         #endregion
 

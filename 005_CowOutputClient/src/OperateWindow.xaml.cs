@@ -21,7 +21,7 @@ namespace CowOutputClient
     /// </summary>
     public partial class OperateWindow : Window
     {
-        private SerialPortWebSocketAdapter.MyThread thread1;
+        private SerialPortWebSocketAdapter.MyThread scaleReader;
         private string param;
         string accountingUnit_ID = ConfigurationManager.AppSettings["AccountingUnit_ID"];//核算单位ID  
         string domain_ID = ConfigurationManager.AppSettings["Domain_ID"];               //域ID
@@ -48,7 +48,7 @@ namespace CowOutputClient
 
         private void btnLogOut_Click_1(object sender, RoutedEventArgs e)
         {
-            thread1.CloseThread();
+            scaleReader.CloseThread();
             Application.Current.MainWindow = new MainWindow();
             Application.Current.MainWindow.Show();
             this.Close();
@@ -169,9 +169,9 @@ namespace CowOutputClient
         {
             // The scale reader starts before user data loads and must be closed on logout, which
             // btnLogOut does before leaving.
-            thread1 = new SerialPortWebSocketAdapter.MyThread(SerialPortWebSocketAdapter.MyThread.ElectronicScale.STXB_232);
-            thread1.ReadParam += new SerialPortWebSocketAdapter.ReadParamEventHandler(OnRead);
-            thread1.Start();
+            scaleReader = new SerialPortWebSocketAdapter.MyThread(SerialPortWebSocketAdapter.MyThread.ElectronicScale.STXB_232);
+            scaleReader.ReadParam += new SerialPortWebSocketAdapter.ReadParamEventHandler(OnRead);
+            scaleReader.Start();
 
             //登录人
             wpfUser = WpfUserBL.Load(UserBL.CurrentUser.ERP_User_ID);
@@ -273,8 +273,8 @@ namespace CowOutputClient
             CatalogDetails.Children.Clear();
             if (catalogsDetails.Count() > 0)
             {
-                IEnumerable<ProCataGoods> catalogsDetails1 = catalogsDetails.Where(x => x.ProductCatalog_ID == productCatalog_ID);
-                foreach (var item in catalogsDetails1)
+                IEnumerable<ProCataGoods> goodsOfCatalog = catalogsDetails.Where(x => x.ProductCatalog_ID == productCatalog_ID);
+                foreach (var item in goodsOfCatalog)
                 {
                     TextBlock txtCatalog = new TextBlock() { Text = item.Goods_Name, FontSize = 15, TextWrapping = TextWrapping.Wrap, TextAlignment = TextAlignment.Center };
                     txtCatalog.Tag = item;
@@ -430,7 +430,7 @@ namespace CowOutputClient
             weight.NetWeight = weight.Weight - (weight.SubWeight ?? 0);
             weight.CreateTime = DateTime.Now;
 
-            decimal? dbl = null;
+            decimal? finishNum = null;
             using (SqlHelperEx sqlHelper = new SqlHelperEx())
             {
                 // The finished amount of the plan detail and the new weighing are written in one
@@ -440,8 +440,8 @@ namespace CowOutputClient
                 if (mButcherDetailData != null && detail.Goods_ID == mButcherDetailData.Goods_ID)//更新本地计划明细
                 {
                     weight.ButcDetailID = mButcherDetailData.DetailID; //标记称重记录绑定屠宰计划明细
-                    dbl = (mButcherDetailData.FinishNum ?? 0) + weight.NetWeight;
-                    ProductPlanBL.UpdateButhcerDetailFinishNum(dbl, mButcherDetailData.DetailID, mButcherDetailData.Goods_ID, sqlHelper);//更新本地计划明细
+                    finishNum = (mButcherDetailData.FinishNum ?? 0) + weight.NetWeight;
+                    ProductPlanBL.UpdateButhcerDetailFinishNum(finishNum, mButcherDetailData.DetailID, mButcherDetailData.Goods_ID, sqlHelper);//更新本地计划明细
                 }
                 WeightInfoBL.Insert(weight, sqlHelper);
                 sqlHelper.Commit();
@@ -451,7 +451,7 @@ namespace CowOutputClient
                 // In-memory plan figures are updated only after the commit, so a failed save
                 // leaves the grid unchanged. For example, a plan of 100 with 37.5 finished shows
                 // 62.5 remaining.
-                mButcherDetailData.FinishNum = dbl;
+                mButcherDetailData.FinishNum = finishNum;
                 mButcherDetailData.SurplusNum = (mButcherDetailData.PlanNumber ?? 0) - (mButcherDetailData.FinishNum ?? 0);
             }
             BindGridWeightInfo();
@@ -550,29 +550,29 @@ namespace CowOutputClient
             WeightInfo detail = (sender as Button).Tag as WeightInfo;
 
             ButcherDetailData item = null;
-            decimal? dbl = null;
+            decimal? finishNum = null;
             using (SqlHelperEx sqlHelper = new SqlHelperEx())
             {
                 // Deleting the record and adjusting the plan share one transaction.
                 sqlHelper.CreateTransaction();
                 WeightInfoBL.DeleteByID(detail.ID, sqlHelper);
                 List<ButcherDetailData> items = gridProductPlan.ItemsSource as List<ButcherDetailData>;
-                var _item = items.Where(x => x.DetailID == detail.ButcDetailID);
-                if (_item.Count() > 0)
+                var matches = items.Where(x => x.DetailID == detail.ButcDetailID);
+                if (matches.Count() > 0)
                 {
-                    item = _item.First();
+                    item = matches.First();
                     // Removes the deleted record's net weight from the plan's finished amount,
                     // falling back to the gross weight when net is null. Only a plan row currently
                     // loaded in the grid is adjusted.
-                    dbl = item.FinishNum - (detail.NetWeight ?? detail.Weight);
-                    ProductPlanBL.UpdateButhcerDetailFinishNum(dbl, item.DetailID, item.Goods_ID, sqlHelper);//更新本地计划明细
+                    finishNum = item.FinishNum - (detail.NetWeight ?? detail.Weight);
+                    ProductPlanBL.UpdateButhcerDetailFinishNum(finishNum, item.DetailID, item.Goods_ID, sqlHelper);//更新本地计划明细
                 }
                 sqlHelper.Commit();
             }
 
             if (item != null)
             {
-                item.FinishNum = dbl;
+                item.FinishNum = finishNum;
                 // No null fallback is used here, so a null PlanNumber or FinishNum makes
                 // SurplusNum null.
                 item.SurplusNum = item.PlanNumber - item.FinishNum;
@@ -580,18 +580,18 @@ namespace CowOutputClient
             //更新本地GridWeightInfo
             List<WeightInfo> infos = gridWeightInfo.ItemsSource as List<WeightInfo>;
             infos.Remove(detail);
-            List<WeightInfo> infos1 = new List<WeightInfo>();
+            List<WeightInfo> renumbered = new List<WeightInfo>();
             // Renumbers the remaining rows from 1. Deleting row 2 of 3 leaves rows numbered 1 and
             // 2.
             int i = 1;
-            foreach (var item1 in infos)
+            foreach (var info in infos)
             {
-                item1.Number = i;
-                infos1.Add(item1);
+                info.Number = i;
+                renumbered.Add(info);
                 i++;
             }
             gridWeightInfo.ItemsSource = null;
-            gridWeightInfo.ItemsSource = infos1;
+            gridWeightInfo.ItemsSource = renumbered;
         }
         private void RemoveBindGridWeightInfo(WeightInfo weightInfo)
         {
@@ -628,8 +628,8 @@ namespace CowOutputClient
                         if (border != null)
                         {
                             TextBlock text = border.Child as TextBlock;
-                            ProCataGoods _pro = text.Tag as ProCataGoods;
-                            if (_pro.Goods_ID == mButcherDetailData.Goods_ID)
+                            ProCataGoods goods = text.Tag as ProCataGoods;
+                            if (goods.Goods_ID == mButcherDetailData.Goods_ID)
                             {
                                 text.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#3598fe"));
                                 text.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#fff"));
@@ -710,7 +710,7 @@ namespace CowOutputClient
                 WeightInfo weightInfo = gridWeightInfo.SelectedItem as WeightInfo;
                 // Tapping a row toggles its selection for output, and the grid selection is then
                 // cleared so that repeated taps on the same row keep toggling.
-                weightInfo.IsSelected = (!weightInfo.IsSelected) ? true : false;
+                weightInfo.IsSelected = !weightInfo.IsSelected;
                 gridWeightInfo.SelectedIndex = -1;
             }
         }
