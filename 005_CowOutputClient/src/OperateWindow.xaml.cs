@@ -136,7 +136,7 @@ namespace CowOutputClient
                     for (int i = 1; i < list.Count; i++)
                     {
                         output_ID = list[i];
-                        ProductPlanBL.UpdateButhcerDetailFinish(output_ID.Value);
+                        ProductPlanBL.UpdateButcherDetailFinish(output_ID.Value);
                         // First() throws if a returned detail ID is not among the plan rows loaded
                         // in the grid, so the grid must hold the same date range and team that the
                         // server used.
@@ -441,7 +441,7 @@ namespace CowOutputClient
                 {
                     weight.ButcDetailID = mButcherDetailData.DetailID; //标记称重记录绑定屠宰计划明细
                     finishNum = (mButcherDetailData.FinishNum ?? 0) + weight.NetWeight;
-                    ProductPlanBL.UpdateButhcerDetailFinishNum(finishNum, mButcherDetailData.DetailID, mButcherDetailData.Goods_ID, sqlHelper);//更新本地计划明细
+                    ProductPlanBL.UpdateButcherDetailFinishNum(finishNum, mButcherDetailData.DetailID, mButcherDetailData.Goods_ID, sqlHelper);//更新本地计划明细
                 }
                 WeightInfoBL.Insert(weight, sqlHelper);
                 sqlHelper.Commit();
@@ -533,7 +533,7 @@ namespace CowOutputClient
             // The plan is closed locally only when the server reports exactly one affected row.
             if (Effectnum == 1)
             {
-                ProductPlanBL.UpdateButhcerDetailFinish(plan.DetailID);
+                ProductPlanBL.UpdateButcherDetailFinish(plan.DetailID);
                 BindGridProductPlan();
             }
         }
@@ -565,7 +565,7 @@ namespace CowOutputClient
                     // falling back to the gross weight when net is null. Only a plan row currently
                     // loaded in the grid is adjusted.
                     finishNum = item.FinishNum - (detail.NetWeight ?? detail.Weight);
-                    ProductPlanBL.UpdateButhcerDetailFinishNum(finishNum, item.DetailID, item.Goods_ID, sqlHelper);//更新本地计划明细
+                    ProductPlanBL.UpdateButcherDetailFinishNum(finishNum, item.DetailID, item.Goods_ID, sqlHelper);//更新本地计划明细
                 }
                 sqlHelper.Commit();
             }

@@ -171,7 +171,7 @@ namespace ClientTests
                 WeightInfoBL.UpdateOutputId(selecteds.Select(x => x.ID).ToArray(), list[0].Value);
                 for (int i = 1; i < list.Count; i++)
                 {
-                    ProductPlanBL.UpdateButhcerDetailFinish(list[i].Value);
+                    ProductPlanBL.UpdateButcherDetailFinish(list[i].Value);
                     lines.Remove(lines.Where(x => x.DetailID == list[i].Value).First());
                 }
 
@@ -199,7 +199,7 @@ namespace ClientTests
                     int effectnum = RpcFacade.Call<int>(Rpcs + "FinishButcherDetail", plan.DetailID);
                     Assert.Equal(expected, effectnum);
                     if (effectnum == 1)
-                        ProductPlanBL.UpdateButhcerDetailFinish(plan.DetailID);
+                        ProductPlanBL.UpdateButcherDetailFinish(plan.DetailID);
                     Assert.Equal(new long[] { 1001 }, PlanGrid(out team).Select(x => x.DetailID));
                 }
             }

@@ -43,7 +43,7 @@ namespace ClientTests
             using (var sqlHelper = new SqlHelperEx())
             {
                 sqlHelper.CreateTransaction();
-                ProductPlanBL.UpdateButhcerDetailFinishNum((line.FinishNum ?? 0) + info.NetWeight, DetailId, GoodsId, sqlHelper);
+                ProductPlanBL.UpdateButcherDetailFinishNum((line.FinishNum ?? 0) + info.NetWeight, DetailId, GoodsId, sqlHelper);
                 WeightInfoBL.Insert(info, sqlHelper);
                 if (commit) sqlHelper.Commit(); else sqlHelper.Rollback();
             }
@@ -87,7 +87,7 @@ namespace ClientTests
             {
                 sqlHelper.CreateTransaction();
                 WeightInfoBL.DeleteByID(records[0].ID, sqlHelper);
-                ProductPlanBL.UpdateButhcerDetailFinishNum(FinishNum() - (records[0].NetWeight ?? records[0].Weight), DetailId, GoodsId, sqlHelper);
+                ProductPlanBL.UpdateButcherDetailFinishNum(FinishNum() - (records[0].NetWeight ?? records[0].Weight), DetailId, GoodsId, sqlHelper);
                 sqlHelper.Commit();
             }
             Assert.Equal(10m, FinishNum());
@@ -132,7 +132,7 @@ namespace ClientTests
             Assert.Equal(new[] { "B-old" }, ProductPlanBL.GetProductBatch(today.AddDays(-3), today.AddDays(-4), false).Select(x => x.Batch));
 
             Assert.Single(ProductPlanBL.GetButcherDetails(today, today, TeamId));
-            ProductPlanBL.UpdateButhcerDetailFinish(DetailId);
+            ProductPlanBL.UpdateButcherDetailFinish(DetailId);
             Assert.Empty(ProductPlanBL.GetButcherDetails(today, today, TeamId));
         }
 

@@ -191,7 +191,7 @@ namespace WeighBusiness.BL
         /// 更新本地配货信息的完成状态
         /// </summary>
         /// <param name="detailId"></param>
-        public static void UpdateButhcerDetailFinish(long detailId)
+        public static void UpdateButcherDetailFinish(long detailId)
         {
             // Lines set to 1 here drop out of GetButcherDetails, which lists only IsFinish = 0.
             String sql = String.Format("update ButcherDetail set IsFinish = 1 where DetailID ={0}", detailId);
@@ -215,7 +215,7 @@ namespace WeighBusiness.BL
         /// 更新本地拆分详情的数据
         /// </summary>
         /// <param name="she2"></param>
-        public static void UpdateButhcerDetailFinishNum(decimal? finishNum, decimal? detailID, long? goodsId, SqlHelperEx she2 = null)
+        public static void UpdateButcherDetailFinishNum(decimal? finishNum, decimal? detailID, long? goodsId, SqlHelperEx she2 = null)
         {
             String sql = string.Empty;
             // Upsert keyed on DetailID: an existing ButcherFiniNum row is overwritten, otherwise a
@@ -559,7 +559,7 @@ namespace WeighBusiness.BL
                     detail.PlanNumber = DataTypeUtil.GetDecimalNum(dr[4]);
                     detail.DetailID = (int)dr[5];
                     // FinishNumber is null for lines never recorded through
-                    // UpdateButhcerDetailFinishNum.
+                    // UpdateButcherDetailFinishNum.
                     detail.FinishNum = DataTypeUtil.GetDecimalNum(dr[6]);
                     detail.Department_Name = (string)dr[7];
                     detail.Remark = (string)dr[8];
