@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using WeighBusiness.Utils.SqlUtils;
-using WeighBusiness.Dao;
+using WeighBusiness.Utils;
 using WeighBusiness.BO;
 using FireBirdUtil.SqlUtils;
 using Utils.Datas;
@@ -24,7 +24,7 @@ namespace WeighBusiness.BL
         /// <returns></returns>
         public static List<long> GetAllLocalProduceBatchDetailID()
         {
-            string sql = "select ProductPlan_ID from {0}".FormatWith(ProductPlanDAO.TABLE_NAME);
+            string sql = "select ProductPlan_ID from {0}".FormatWith(TableNames.生产计划);
             DataTable dt = SqlHelperEx.DoQuery(sql);
             // Returns null rather than an empty list when the table is empty, so callers must
             // check for null.
@@ -50,7 +50,7 @@ namespace WeighBusiness.BL
         {
             DataTable dt =
                 SqlHelperEx.DoQuery("select ProductPlan_ID,RowVersion from {0}".FormatWith(
-                        ProductPlanDAO.TABLE_NAME));
+                        TableNames.生产计划));
             if (dt.Rows.Count == 0)
             {
                 return new List<ProductPlan>();
@@ -88,7 +88,7 @@ namespace WeighBusiness.BL
                 {
                     foreach (var item in plans)
                     {
-                        sql = InsertUtil.GetInsertSql(ProductPlanDAO.TABLE_NAME,
+                        sql = InsertUtil.GetInsertSql(TableNames.生产计划,
                             new string[]
                             {
                                "ProductPlan_ID",
@@ -116,7 +116,7 @@ namespace WeighBusiness.BL
                     {
                         // IsFinish is written as 1 or 0 and a missing PlanNumber as the text null.
                         // The sync never sets IsFinish from server data.
-                        sql = InsertUtil.GetInsertSql(ButcherDetailDAO.TABLE_NAME,
+                        sql = InsertUtil.GetInsertSql(TableNames.生产计划分割明细,
                       new string[]
                             {
                                 "ProductPlan_ID",
@@ -158,7 +158,7 @@ namespace WeighBusiness.BL
                 {
                     foreach (var item in batchs)
                     {
-                        sql = InsertUtil.GetInsertSql(ProductBatchDAO.TABLE_NAME,
+                        sql = InsertUtil.GetInsertSql(TableNames.生产计划生产批次,
                             new string[]{"Batch_ID",
                         "Batch",
                         "BillDate",
@@ -220,14 +220,14 @@ namespace WeighBusiness.BL
             String sql = string.Empty;
             // Upsert keyed on DetailID: an existing ButcherFiniNum row is overwritten, otherwise a
             // new row is inserted.
-            var dt = SqlHelperEx.DoQuery("select ID from {0} where DetailID = {1}".FormatWith(ButcherFiniNumDAO.TABLE_NAME, detailID));
+            var dt = SqlHelperEx.DoQuery("select ID from {0} where DetailID = {1}".FormatWith(TableNames.生产计划分割明细完工数量, detailID));
             if (dt.Rows.Count > 0)
             {
                 sql = String.Format("update ButcherFiniNum set FinishNumber = {0} where DetailID ={1}", finishNum ?? 0, detailID);
             }
             else
             {
-                sql = InsertUtil.GetInsertSql(ButcherFiniNumDAO.TABLE_NAME, new string[]{"DetailID",
+                sql = InsertUtil.GetInsertSql(TableNames.生产计划分割明细完工数量, new string[]{"DetailID",
                         "Goods_ID",
                         "FinishNumber"},
                         new string[]{detailID.ToString(),goodsId.ToString(),(finishNum??0).ToString()});
@@ -279,18 +279,18 @@ namespace WeighBusiness.BL
                 sqlHe.CreateTransaction();
                 // Plan, detail lines and batches are removed in that order. Each step runs only if
                 // the previous one succeeded, and any failure rolls back all three.
-                string sql = SqlUtil.GetDeleteSql(ProductPlanDAO.TABLE_NAME, " where ProductPlan_ID=" + ID.ToString());
+                string sql = SqlUtil.GetDeleteSql(TableNames.生产计划, " where ProductPlan_ID=" + ID.ToString());
                 sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 if (succ)
                 {
                     // Removing the detail lines also discards their local IsFinish flags.
                     // ButcherFiniNum rows for those DetailIDs are not deleted.
-                    sql = SqlUtil.GetDeleteSql(ButcherDetailDAO.TABLE_NAME, " where ProductPlan_ID=" + ID.ToString());
+                    sql = SqlUtil.GetDeleteSql(TableNames.生产计划分割明细, " where ProductPlan_ID=" + ID.ToString());
                     sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 }
                 if (succ)
                 {
-                    sql = SqlUtil.GetDeleteSql(ProductBatchDAO.TABLE_NAME, " where ProductPlan_ID=" + ID.ToString());
+                    sql = SqlUtil.GetDeleteSql(TableNames.生产计划生产批次, " where ProductPlan_ID=" + ID.ToString());
                     sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 }
                 if (!succ) sqlHe.Rollback();
@@ -471,13 +471,13 @@ namespace WeighBusiness.BL
             if (!isLoad)
             {
                 selectSql = "select Batch_ID,Batch from {0} where  BillDate >='{1}' and BillDate < '{2}'".
-                 FormatWith(ProductBatchDAO.TABLE_NAME, startDate, date.AddDays(1));
+                 FormatWith(TableNames.生产计划生产批次, startDate, date.AddDays(1));
             }
             else
             {
                 // In load mode date is ignored and every batch dated before the day after
                 // startDate is returned, with no lower bound.
-                selectSql = "select Batch_ID,Batch from {0} where  BillDate < '{1}'".FormatWith(ProductBatchDAO.TABLE_NAME, startDate.AddDays(1));
+                selectSql = "select Batch_ID,Batch from {0} where  BillDate < '{1}'".FormatWith(TableNames.生产计划生产批次, startDate.AddDays(1));
 
             }
             DataTable dataTable = SqlHelperEx.DoQuery(selectSql);
@@ -508,16 +508,16 @@ namespace WeighBusiness.BL
                 sqlHe.CreateTransaction();
                 // Same three-table order and all-or-nothing rule as Delete(long), but with no
                 // filter, so every row goes.
-                string sql = SqlUtil.GetDeleteSql(ProductPlanDAO.TABLE_NAME);
+                string sql = SqlUtil.GetDeleteSql(TableNames.生产计划);
                 sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 if (succ)
                 {
-                    sql = SqlUtil.GetDeleteSql(ButcherDetailDAO.TABLE_NAME);
+                    sql = SqlUtil.GetDeleteSql(TableNames.生产计划分割明细);
                     sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 }
                 if (succ)
                 {
-                    sql = SqlUtil.GetDeleteSql(ProductBatchDAO.TABLE_NAME);
+                    sql = SqlUtil.GetDeleteSql(TableNames.生产计划生产批次);
                     sqlHe.ExecuteNonQuery(sql, out succ, out middleMessage);
                 }
                 if (!succ) sqlHe.Rollback();
@@ -541,8 +541,8 @@ namespace WeighBusiness.BL
             // inner joins keep only goods mapped to the given team. The left join keeps lines with
             // no ButcherFiniNum row, giving them a null FinishNumber.
             string selectSql = "select a.Goods_ID, a.Goods_Name,a.Goods_Spec,a.Goods_MainUnit,a.PlanNumber,a.DetailID,e.FinishNumber,a.Department_Name,a.Remark from {0} a inner join {1} b on a.ProductPlan_ID = b.ProductPlan_ID inner join {2} c on c.Goods_ID = a.Goods_ID inner join {3} d on c.ProductTeam_ID = d.ProductTeam_ID left outer join {4} e on a.DetailID = e.DetailID where b.PlanDate >='{5}' and b.PlanDate < '{6}' and a.IsFinish = 0 and d.ProductTeam_ID = {7}".
-                FormatWith(ButcherDetailDAO.TABLE_NAME, ProductPlanDAO.TABLE_NAME
-                , ProductTeamOutDetailDAO.TABLE_NAME, ProductTeamDAO.TABLE_NAME, ButcherFiniNumDAO.TABLE_NAME, startDate, date.AddDays(1), planTeamID);
+                FormatWith(TableNames.生产计划分割明细, TableNames.生产计划
+                , TableNames.生产班组产出明细, TableNames.生产班组, TableNames.生产计划分割明细完工数量, startDate, date.AddDays(1), planTeamID);
             //获取物料编码 名称 ，规格
             if (!string.IsNullOrEmpty(selectSql))
             {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WeighBusiness.BO;
-using WeighBusiness.Dao;
 using WeighBusiness.Utils;
 using WeighBusiness.Utils.SqlUtils;
 using FireBirdUtil.SqlUtils;
@@ -28,7 +27,7 @@ namespace WeighBusiness.BL
         /// </summary>
         public static List<ProductTeam> GetProductTeamRowVersion()
         {
-            var dt = SqlHelperEx.DoQuery("select ProductTeam_ID,RowVersion from {0}".FormatWith(Keys.Table_ProductTeam));
+            var dt = SqlHelperEx.DoQuery("select ProductTeam_ID,RowVersion from {0}".FormatWith(TableNames.生产班组));
             if (dt.Rows.Count == 0)
             {
                 return new List<ProductTeam>();
@@ -65,7 +64,7 @@ namespace WeighBusiness.BL
                 {
                     foreach (var team in teams)
                     {
-                        strSql = InsertUtil.GetInsertSql(Keys.Table_ProductTeam,
+                        strSql = InsertUtil.GetInsertSql(TableNames.生产班组,
                             new string[] { "ProductTeam_ID","Name", "ProduceType", "Employee_ID", "RowVersion" },
                             new string[] { team.ProductTeam_ID.ToString(), team.Name, team.ProduceType, team.Employee_ID == null ? "null" : team.Employee_ID.Value.ToString(), team.RowVersion.ToString() });
                         helper.ExecuteNonQuery(strSql, out success, out error);
@@ -81,7 +80,7 @@ namespace WeighBusiness.BL
                 {
                     foreach (var detail in outDetails)
                     {
-                        strSql = InsertUtil.GetInsertSql(Keys.Table_ProductTeamOutDetail,
+                        strSql = InsertUtil.GetInsertSql(TableNames.生产班组产出明细,
                             new string[] { "ProductTeam_ID", "Goods_ID", "DetailID" },
                             new string[] { detail.ProductTeam_ID.ToString(), detail.Goods_ID.ToString(), detail.DetailID.ToString() });
 
@@ -121,12 +120,12 @@ namespace WeighBusiness.BL
             {
                 helper.CreateTransaction();
 
-                string strSql = SqlUtil.GetDeleteSql(Keys.Table_ProductTeam, " where ProductTeam_ID=" + ID.ToString());
+                string strSql = SqlUtil.GetDeleteSql(TableNames.生产班组, " where ProductTeam_ID=" + ID.ToString());
                 helper.ExecuteNonQuery(strSql, out success, out error);
 
                 if (success)
                 {
-                    strSql = SqlUtil.GetDeleteSql(Keys.Table_ProductTeamOutDetail, " where ProductTeam_ID=" + ID.ToString());
+                    strSql = SqlUtil.GetDeleteSql(TableNames.生产班组产出明细, " where ProductTeam_ID=" + ID.ToString());
                     helper.ExecuteNonQuery(strSql, out success, out error);
                 }
 
@@ -277,12 +276,12 @@ namespace WeighBusiness.BL
             {
                 helper.CreateTransaction();
 
-                string strSql = SqlUtil.GetDeleteSql(Keys.Table_ProductTeam);
+                string strSql = SqlUtil.GetDeleteSql(TableNames.生产班组);
                 helper.ExecuteNonQuery(strSql, out success, out error);
 
                 if (success)
                 {
-                    strSql = SqlUtil.GetDeleteSql(Keys.Table_ProductTeamOutDetail);
+                    strSql = SqlUtil.GetDeleteSql(TableNames.生产班组产出明细);
                     helper.ExecuteNonQuery(strSql, out success, out error);
                 }
 
@@ -301,7 +300,7 @@ namespace WeighBusiness.BL
         /// </summary>
         public static ProductTeam GetProductTeam(long? employeeId)
         {
-            var dt = SqlHelperEx.DoQuery("select ProductTeam_ID,Name,ProduceType from {0} where Employee_ID = {1}".FormatWith(Keys.Table_ProductTeam, employeeId == null ? "null" : employeeId.Value.ToString()));
+            var dt = SqlHelperEx.DoQuery("select ProductTeam_ID,Name,ProduceType from {0} where Employee_ID = {1}".FormatWith(TableNames.生产班组, employeeId == null ? "null" : employeeId.Value.ToString()));
             if (dt.Rows.Count > 0)
             {
                 foreach (DataRow dr in dt.Rows)
