@@ -169,7 +169,7 @@ namespace CowOutputClient
         {
             // The scale reader starts before user data loads and must be closed on logout, which
             // btnLogOut does before leaving.
-            scaleReader = new SerialPortWebSocketAdapter.MyThread(SerialPortWebSocketAdapter.MyThread.ElectronicScale.STXB_232);
+            scaleReader = new SerialPortWebSocketAdapter.MyThread(SerialPortWebSocketAdapter.MyThread.ElectronicScale.电子称1);
             scaleReader.ReadParam += new SerialPortWebSocketAdapter.ReadParamEventHandler(OnRead);
             scaleReader.Start();
 

@@ -70,9 +70,9 @@ namespace WeighBusiness.BL
                 var batch = new UnfinishedBatch();
                 // A NULL ProductBatch makes this cast throw InvalidCastException.
                 batch.ProductBatch = (string)dr[0];
-                // Only the text that Insert stores for LegType.旧 maps back to it. Any other value,
-                // NULL included, maps to LegType.新.
-                batch.LegType = dr[1].ToString() == LegType.旧.ToString() ? LegType.旧 : LegType.新;
+                // Only the text that Insert stores for LegType.前腿 maps back to it. Any other value,
+                // NULL included, maps to LegType.后腿.
+                batch.LegType = dr[1].ToString() == LegType.前腿.ToString() ? LegType.前腿 : LegType.后腿;
                 returnValue.Add(batch);
             }
             return returnValue;

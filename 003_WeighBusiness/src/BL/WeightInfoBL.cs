@@ -224,7 +224,7 @@ namespace WeighBusiness.BL
             foreach (DataRow dr in dataTable.Rows) { 
                 var batch=new UnfinishedBatch();
                 batch.ProductBatch = dr[0].ToStringEmptyIfNull();
-                batch.LegType = dr[1].ToString() == "前腿" ? LegType.旧 : LegType.新;
+                batch.LegType = dr[1].ToString() == "前腿" ? LegType.前腿 : LegType.后腿;
                 returnValue.Add(batch);
             }
             return returnValue;

@@ -21,10 +21,6 @@ namespace SerialPortWebSocketAdapter
         {
             电子称1 = 0,
             电子称2 = 1,
-            /// <summary>
-            /// 第一台电子称（不带"2"的配置）
-            /// </summary>
-            STXB_232 = 电子称1,
         }
 
         public class _Config
