@@ -4,7 +4,7 @@ using WeighBusiness.Utils.SqlUtils;
 using WeighBusiness.BO;
 using FireBirdUtil.SqlUtils;
 using WeighBusiness.Utils;
-using global::Utils.Datas;
+using Utils.Datas;
 using System.Collections;
 
 namespace WeighBusiness.BL

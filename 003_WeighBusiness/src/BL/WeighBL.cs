@@ -60,19 +60,19 @@ namespace WeighBusiness.BL
             // A slip that is already approved gets no second write and no second sync record.
             if (weigh.IsChecked) return true;
             weigh.IsChecked = true;
-            bool flag = false;
+            bool updated = false;
             try
             {
-                flag = Update(weigh);
+                updated = Update(weigh);
             }
             finally
             {
                 // A failed write leaves the slip unapproved in memory, as it is in the database.
-                if (!flag) weigh.IsChecked = false;
+                if (!updated) weigh.IsChecked = false;
             }
-            if (flag)
+            if (updated)
                 SynchronousUtil.InsertWeighSynchronous(weigh.ID);
-            return flag;
+            return updated;
         }
 
         public static bool UnCheck(Weigh weigh, Func<long, int> DeleteRemoteWeigh)
@@ -90,10 +90,10 @@ namespace WeighBusiness.BL
                 weigh.Remote_Weigh_ID = null;
             }
 
-            bool flag = Update(weigh);
-            if (flag)
+            bool updated = Update(weigh);
+            if (updated)
                 SynchronousUtil.DeleteWeighSynchronous(weigh.ID);
-            return flag;
+            return updated;
         }
 
         /// <summary>
